@@ -32,7 +32,7 @@ public class AssetUI : SingletonMono_Destroyable<AssetUI>, iMessageBox
     }
 
     IEnumerator ieAddAsset1 = null;
-    public void AddAsset(Server1.eAssetType[] asset)
+    public void AddAsset(params Server1.eAssetType[] asset)
     {
         // Restarting cancels an unfinished add, so rapid screen switches don't duplicate counters;
         // each overload has its own handle, so asset and item adds don't cancel each other.

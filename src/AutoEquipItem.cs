@@ -94,7 +94,7 @@ public class AutoEquipItem : MonoBehaviour, iMessageBox
         }
         // Only still-filled cells are sent, so items the player cleared are skipped.
         CharacterInventoryUI.Instance.characterInfoItem.SetAutoEquipItem(newItemList);
-        MessageBoxManager.Instance.CloseMessageBox();
+        MessageBoxManager.Instance.CloseMessageBox(eMessageBoxResult.Confirm);
 
         if (MissionManager.Instance.GetCurrentMissionID() == eMissionID.AutoEquipItem)
         {

@@ -39,7 +39,7 @@ public class BulletManager : SingletonMono_Destroyable<BulletManager> {
 			if(bi.parentTranform != null) {
 				// A buff bullet replaces any earlier bullet with the same effect type on the same
 				// parent, so the same buff never stacks twice.
-				if(bi.buffType != BulletInfo.eBuffType.None) {
+				if(bi.buffType != eBuffType.None) {
 					int childCount = bi.parentTranform.childCount;
 					// Walks the children backwards because DoDestroy may detach or reparent them.
 					for(int index = childCount - 1; index >= 0; index--) {

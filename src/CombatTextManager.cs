@@ -5,6 +5,8 @@ public enum eCombatTextType {
 	Damage,
 	CriticalDamage,
 	Heal,
+	Evade,
+	NormalDamage = Damage,
 }
 
 public class CombatTextManager : SingletonMono_Destroyable<CombatTextManager> {

@@ -5,6 +5,8 @@ using Unity.IO.Compression;
 using System.IO;
 using UnityEngine;
 
+namespace ExtensionMethod { } // imported by WWWManager and AccountItem; ExtensionMethods itself stays global
+
 public static class ExtensionMethods
 {
     public static int ToInt(this bool b)
@@ -317,14 +319,16 @@ public static class ExtensionMethods
         byte[] gZipBuffer = Convert.FromBase64String(s);
         using (var memoryStream = new MemoryStream())
         {
-            // The length prefix sizes the output buffer; one Read call fills it.
             int dataLength = BitConverter.ToInt32(gZipBuffer, 0);
             memoryStream.Write(gZipBuffer, 4, gZipBuffer.Length - 4);
             var buffer = new byte[dataLength];
             memoryStream.Position = 0;
 
             using (var gZipStream = new GZipStream(memoryStream, CompressionMode.Decompress))
-                gZipStream.Read(buffer, 0, buffer.Length);
+            {
+                int n, t = 0;
+                while (t < buffer.Length && (n = gZipStream.Read(buffer, t, buffer.Length - t)) > 0) t += n;
+            }
             return Encoding.UTF8.GetString(buffer);
         }
     }

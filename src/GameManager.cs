@@ -137,14 +137,14 @@ public class GameManager : SingletonMono_Destroyable<GameManager>, iFadeInOut, i
         // Server time and user data must both be answered before stage setup, because stage
         // numbers come from the loaded user data.
         SingletonMono<TimeManager>.Instance.DoPing(false);
-        while (SingletonMono<TimeManager>.Instance.result == eTimeManagerResultType.NONE)
+        while (SingletonMono<TimeManager>.Instance.result == eLoadingDataResult.Loading)
         {
             yield return null;
         }
 
         Singleton<DataManager>.Instance.Init();
 
-        while (Singleton<DataManager>.Instance.userData.initLoadUserDataResult == eServerResult.NONE)
+        while (Singleton<DataManager>.Instance.userData.initLoadUserDataResult == eLoadingDataResult.Loading)
             yield return null;
 
         battleField.transform.localPosition = Vector3.zero;

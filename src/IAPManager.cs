@@ -138,6 +138,8 @@ public class IAPManager : SingletonMono<IAPManager>, IStoreListener, iWWWResult
         billing.transactionID = args.purchasedProduct.transactionID;
         billing.receipt = args.purchasedProduct.receipt;
         billing.validateResult = validateResult;
+        // Not purchased until the server's reply says so.
+        billing.purchasedResult = Server1.ePurchaseResult.Cancelled;
 
         if (Util.GetOS() == Server1.eSystemOS.iOS)
         {
@@ -220,7 +222,7 @@ public class IAPManager : SingletonMono<IAPManager>, IStoreListener, iWWWResult
                 // 구매 성공
                 Server1.RequestBillingClass getData = (Server1.RequestBillingClass)data;
                 Server1.eStorePurchaseResult purchaseResult = Server1.eStorePurchaseResult.Failed;
-                if (getData.purchasedResult == Server1.eValidateResult.Pass)
+                if (getData.purchasedResult == Server1.ePurchaseResult.Purchased)
                 {
                     // 검증 성공
                     purchaseResult = Server1.eStorePurchaseResult.Purchased;

@@ -571,20 +571,18 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
         }
         else if (sortOption[(int)eItemSortOption.ItemGrade] == true)
         {
-            // For grade, reinforce level and lock, LowToHigh sorts descending, the reverse of
-            // Category.
             if (sortOption[(int)eItemSortOption.LowToHigh] == true)
             {
                 GetItemDataList().Sort(delegate (ItemInfo a, ItemInfo b)
                 {
-                    return b.GetItemQuality().CompareTo(a.GetItemQuality());
+                    return a.GetItemQuality().CompareTo(b.GetItemQuality());
                 });
             }
             else
             {
                 GetItemDataList().Sort(delegate (ItemInfo a, ItemInfo b)
                 {
-                    return a.GetItemQuality().CompareTo(b.GetItemQuality());
+                    return b.GetItemQuality().CompareTo(a.GetItemQuality());
                 });
             }
         }
@@ -594,14 +592,14 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
             {
                 GetItemDataList().Sort(delegate (ItemInfo a, ItemInfo b)
                 {
-                    return b.reinforceLevel.ToInt().CompareTo(a.reinforceLevel.ToInt());
+                    return a.reinforceLevel.ToInt().CompareTo(b.reinforceLevel.ToInt());
                 });
             }
             else
             {
                 GetItemDataList().Sort(delegate (ItemInfo a, ItemInfo b)
                 {
-                    return a.reinforceLevel.ToInt().CompareTo(b.reinforceLevel.ToInt());
+                    return b.reinforceLevel.ToInt().CompareTo(a.reinforceLevel.ToInt());
                 });
             }
         }
@@ -611,14 +609,14 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
             {
                 GetItemDataList().Sort(delegate (ItemInfo a, ItemInfo b)
                 {
-                    return b.itemLock.ToInt().CompareTo(a.itemLock.ToInt());
+                    return a.itemLock.ToInt().CompareTo(b.itemLock.ToInt());
                 });
             }
             else
             {
                 GetItemDataList().Sort(delegate (ItemInfo a, ItemInfo b)
                 {
-                    return a.itemLock.ToInt().CompareTo(b.itemLock.ToInt());
+                    return b.itemLock.ToInt().CompareTo(a.itemLock.ToInt());
                 });
             }
         }
@@ -790,7 +788,7 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
 
             if (containSellOption)
             {
-                if (sellOption[(int)eItemSellOption.I] && item.itemQuality == eItemQuality.I)
+                if (sellOption[(int)eItemSellOption.I] && item.itemQuality == eItemQuality.C)
                     possibleSellItem = true;
                 // Option II maps to quality B, III to A and IV to S.
                 if (sellOption[(int)eItemSellOption.II] && item.itemQuality == eItemQuality.B)

@@ -109,8 +109,6 @@ public class Item : MonoBehaviour
 
 	public event ItemUpdateEventHandler itemUpdateEvent;
 
-	public delegate void ItemUpdateEventHandler(Item item);
-
 	public void SetOnClickSelect(bool enable)
 	{
 		setOnClickSelect = enable;

@@ -29,10 +29,11 @@ public class Locale : Singleton<Locale>
     private static eSupportLanguage updateLanguage = eSupportLanguage.Korean;
 
     /// <summary>
-    /// Calling Init twice throws, because dictLocale.Add rejects a key that is already present.
+    /// Loads the table once; a later call (the Game scene after the Start scene) keeps it.
     /// </summary>
     public void Init()
     {
+        if (dictLocale.Count > 0) return;
         LoadLocaleData(dictLocale);
     }
 

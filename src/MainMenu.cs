@@ -30,7 +30,7 @@ public class MainMenu : SingletonMono_Destroyable<MainMenu>
             menuItem[i] = menuContent[i].GetComponent<iMenu>();
             
             // 중국어인 경우
-            if(Locale.Instance.GetCurrentSupportLanguage() == Server1.eSupportLanguage.ChineseTreditional)
+            if(Locale.Instance.GetCurrentSupportLanguage() == eSupportLanguage.ChineseTreditional)
             {
                 // For Traditional Chinese, these buttons use a different font with tighter letter
                 // spacing.
@@ -93,7 +93,7 @@ public class MainMenu : SingletonMono_Destroyable<MainMenu>
     public void ShowArrow(eMainManu menu)
     {
         // PVE 에서는 PVP 텝의 화살표 표시 안함
-        if(menu == eMainManu.PvP && GameManager.Instance.GetCurrentGameType() != eBattleType.PvP)
+        if(menu == eMainManu.PvP && GameManager.Instance.GetCurrentGameType() != eGameType.PvP)
         {
             return;
         }

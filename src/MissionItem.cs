@@ -110,7 +110,7 @@ public class MissionItem : MonoBehaviour {
 					for (int j = 0; j < asset.amount; j++) {
 
 						//일반 아이템인 경우 그냥 받게 한다.
-						if (asset.itemQuility != eItemQuility.Normal){
+						if (asset.itemQuility != eItemQuality.None){
 							item = Singleton<ItemData>.Instance.GetItem(asset.itemID, asset.itemQuility);
 						}else {
 							item = Singleton<ItemData>.Instance.GetItem(asset.itemID);

@@ -28,9 +28,9 @@ public class PvPInfo : PvPInfoClass, iWWWResult
 
     public int GetCurrentSeasonCount(ePvPType pvpType)
     {
-        // Beginner has no seasons; other types index the server arrays from position 0, so
-        // Beginner must be the enum's first value.
-        if (pvpType == ePvPType.Beginner)
+        // Normal has no seasons; other types index the server arrays from position 0, so
+        // Normal must be the enum's first value.
+        if (pvpType == ePvPType.Normal)
         {
             return 0;
         }
@@ -41,7 +41,7 @@ public class PvPInfo : PvPInfoClass, iWWWResult
     }
 
     /// <summary>
-    /// Unlike GetCurrentSeasonCount this has no Beginner case, so for Beginner it indexes position
+    /// Unlike GetCurrentSeasonCount this has no Normal case, so for Normal it indexes position
     /// -1 and throws.
     /// </summary>
     public string GetCurrentSeasonFinishDate(ePvPType pvpType)

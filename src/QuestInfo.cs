@@ -84,7 +84,7 @@ public class QuestInfo : QuestInfoClass {
     /// Sums the cost of each level step from level+increaseLevel down to level+1; with 0 or 1 the
     /// loop runs once and charges level+increaseLevel.
     /// </summary>
-    public long GetLevlUpNeedAmount(int increaseLevel = 0) {
+    public long GetLevlUpNeedAmount(long increaseLevel = 0) {
         long amount = 0;
 
         while (true) {

@@ -171,8 +171,8 @@ public class QuestItem : MonoBehaviour, iMessageBox
 	{
 		this.quest.DoOpen();
 		this.UpdateInfo();
-		// Opening a quest completes the tutorial mission if it is Init or ReQuestOpen.
-		if (SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.Init || SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.ReQuestOpen)
+		// Opening a quest completes the tutorial mission if it is QuestOpen or ReQuestOpen.
+		if (SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.QuestOpen || SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.ReQuestOpen)
 		{
 			SingletonMono_Destroyable<SelectArrow>.Instance.DoHide();
 			SingletonMono_Destroyable<MissionManager>.Instance.SetCompleteCurrentMission(true);

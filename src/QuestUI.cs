@@ -90,7 +90,7 @@ public class QuestUI : SingletonMono_Destroyable<QuestUI>, iMenu, iMessageBox
 		{
 			SingletonMono_Destroyable<SelectArrow>.Instance.DoShow(this.activeFrame.gameObject, 300);
 		}
-		if (SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.Init || SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.ReQuestOpen)
+		if (SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.QuestOpen || SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.ReQuestOpen)
 		{
 			for (int i = 0; i < this.questItemList.Count; i++)
 			{

@@ -62,9 +62,9 @@ public class Ranking : MonoBehaviour, iWWWResult
 		int currentSeason = Singleton<DataManager>.Instance.commonData.pvpInfo.GetCurrentSeasonCount(pvpType);
 		this.selectSeasonButton.isEnabled = false;
 		this.pvpSeasonLabel.text = Locale.Text("현재 시즌");
-		// Arena has no season picker. Other modes list the current season plus up to five earlier
+		// Normal PvP has no season picker. Other modes list the current season plus up to five earlier
 		// ones. Example: current 8 gives seasons 7, 6, 5, 4, 3; current 3 gives 2, 1.
-		if (this.currentPvPType != Server1.ePvPType.Arena && currentSeason > 1)
+		if (this.currentPvPType != Server1.ePvPType.Normal && currentSeason > 1)
 		{
 			this.selectSeasonButton.isEnabled = true;
 			this.selectSeason.Init(this, 185, false);

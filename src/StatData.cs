@@ -13,7 +13,7 @@ public class StatData : Singleton<StatData>
 	/// Builds the display text for one stat of a character, taken from the total or from a single
 	/// source. An unlisted source type gives an empty string.
 	/// </summary>
-	public string GetStatString(Server1.eStatType statType, UserCharacterInfo character, eCharacterStatType characterStatType, int increaseLevel = 0, float factor = -1f, bool applyColor = true)
+	public string GetStatString(Server1.eStatType statType, UserCharacterInfo character, eCharacterStatType characterStatType = eCharacterStatType.All, int increaseLevel = 0, float factor = -1f, bool applyColor = true)
 	{
 		string statText = string.Empty;
 

@@ -1,4 +1,4 @@
-using FlatBuffers;
+using Google.FlatBuffers;
 using Server1;
 using UnityEngine;
 

@@ -1531,7 +1531,7 @@ public class Unit : MonoBehaviour
 
     public void AddNewSkill()
     {
-        List<SkillInfo> skillList = characterInfo.GetSkillList();
+        List<SkillDataClass> skillList = characterInfo.GetSkillList();
         // This takes the last skill in the hero's list, so it should run right after a skill is
         // added there.
         SkillData skillData = (SkillData)skillList[skillList.Count - 1];
@@ -1545,7 +1545,7 @@ public class Unit : MonoBehaviour
     {
         if (IsHero())
         {
-            List<SkillInfo> skillList = characterInfo.GetSkillList();
+            List<SkillDataClass> skillList = characterInfo.GetSkillList();
             for (int i = 0; i < skillList.Count; i++)
             {
                 SkillData skillData = (SkillData)skillList[i];

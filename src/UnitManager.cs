@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Server;
+using Server1;
 
 /// <summary>
 /// Owns every unit on the battlefield. unitList holds all units, and each unit is also in exactly

@@ -1103,7 +1103,7 @@ public class UserCharacterData
 	/// Returns the heroes that hold a slot in the given formation, sorted by GetPositionValue. For
 	/// any other formation type, every hero is included and the list is left unsorted.
 	/// </summary>
-	public List<UserCharacterInfo> GetAllocatedCharacterList(eFormationType formationType)
+	public List<UserCharacterInfo> GetAllocatedCharacterList(eFormationType formationType = eFormationType.All)
 	{
 		List<UserCharacterInfo> list = new List<UserCharacterInfo>();
 		for (int i = 0; i < characterList.Count; i++)
@@ -1195,7 +1195,7 @@ public class UserCharacterData
 	/// <summary>
 	/// Returns only purchased heroes. With sort, they are ordered by All-formation slot value.
 	/// </summary>
-	public List<UserCharacterInfo> GetPurchasedCharacterList(bool sort)
+	public List<UserCharacterInfo> GetPurchasedCharacterList(bool sort = false)
 	{
 		List<UserCharacterInfo> list = new List<UserCharacterInfo>();
 		for (int i = 0; i < characterList.Count; i++)

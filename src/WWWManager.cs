@@ -55,6 +55,14 @@ public class WWWManager : SingletonMono< WWWManager >
     }
     
     /// <summary>
+    /// The argument list carries nothing these calls send; the plain form above does the work.
+    /// </summary>
+    public void CallServerAPI(iWWWResult caller, eServerAPIType apiType, object[] args)
+    {
+        CallServerAPI(caller, apiType);
+    }
+    
+    /// <summary>
     /// Entry point for requests that carry a JSON payload from the caller. An API type missing from
     /// this switch does nothing.
     /// </summary>

@@ -148,6 +148,8 @@ namespace Server1
         DamageReduce,
         MagicDamageReduce,
         Max,
+        // The rune stat rows: every stat runes give, the whole counts before the first rate.
+        StatDamageUp = Attack, StatCriticalDmgRate = Resist, StatMax = Max,
     }
 
     /// <summary>
@@ -225,6 +227,7 @@ namespace Server1
     /// </summary>
     public enum eItemQuality
     {
+        None = -1,  // no quality given: the item data's own
         C,
         B,
         A,

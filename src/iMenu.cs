@@ -1,0 +1,8 @@
+/// <summary>
+/// One page of the bottom main menu, indexed by eMainManu.
+/// </summary>
+public interface iMenu
+{
+    void Show(bool reload = false);
+    void Hide();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Owner of an option button group; told which button was picked.
+/// </summary>
+public interface iOptionButton
+{
+    void SetSelect(OptionButton button);
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Owner of a drop-down list; told which entry was picked.
+/// </summary>
+public interface iSelectUIItem
+{
+    void SetSelect(SelectUIItem item);
+}
