@@ -18,6 +18,7 @@ public class GameHost
 
 	public void Boot(string serverUrl)
 	{
+		SceneContent.Register();
 		DataManager.URL = serverUrl;
 		Engine.RegisterScene("Start", () => { UIRoot(); Engine.CreateBlank("StartManager").AddComponent<StartManager>(); });
 		Engine.RegisterScene("Game", () =>

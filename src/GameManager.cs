@@ -146,6 +146,9 @@ public class GameManager : SingletonMono_Destroyable<GameManager>, iFadeInOut, i
 
         while (Singleton<DataManager>.Instance.userData.initLoadUserDataResult == eLoadingDataResult.Loading)
             yield return null;
+        // The PvP screens read the season dates while the UI is set up below.
+        while (Singleton<DataManager>.Instance.commonData.pvpInfo.seasonFinishDate[0] == null)
+            yield return null;
 
         battleField.transform.localPosition = Vector3.zero;
 

@@ -390,7 +390,7 @@ namespace UnityEngine
             for (int i = 0; i < a.Length; i++)
             {
                 int kind = Kind(et);
-                if (kind < 4 && classes == null) { a.SetValue(kind == 1 ? "" : Activator.CreateInstance(et, true), i); continue; }
+                if ((kind < 4 || kind == 6) && classes == null) { a.SetValue(kind == 1 ? "" : Activator.CreateInstance(et, true), i); continue; }
                 var ch = Child(owner, f.Name + i);
                 var ct = classes != null ? Resources.Behaviour(classes[i]) : et;
                 Component c = ct == typeof(GameObject) ? null : ch.Own(ct) ?? ch.AddComponent(ct);

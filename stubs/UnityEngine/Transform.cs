@@ -16,7 +16,12 @@ namespace UnityEngine
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root => parentT is null ? this : parentT.root;
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
+        public Transform GetChild(int index)
+        {
+            // A blank object stands in for content no file holds: its children are there when asked for.
+            while (index >= children.Count && go.blank) Engine.CreateBlank(name + children.Count, this);
+            return children[index];
+        }
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
