@@ -14,14 +14,26 @@ public class SingletonMono<T> : MonoBehaviour where T : MonoBehaviour
         {
             if (instance == null)
             {
-                instance = FindObjectOfType<T>();
-                if (instance == null)
-                {
-                    instance = new GameObject(typeof(T).Name).AddComponent<T>();
-                    DontDestroyOnLoad(instance.gameObject);
-                }
+                instance = FindOrMake(true);
             }
             return instance;
         }
+    }
+
+    /// <summary>
+    /// The object already present, or else a new object named after T.
+    /// </summary>
+    public static T FindOrMake(bool keepOnLoad)
+    {
+        T found = FindObjectOfType<T>();
+        if (found == null)
+        {
+            found = new GameObject(typeof(T).Name).AddComponent<T>();
+            if (keepOnLoad)
+            {
+                DontDestroyOnLoad(found.gameObject);
+            }
+        }
+        return found;
     }
 }

@@ -14,11 +14,7 @@ public class SingletonMono_Destroyable<T> : MonoBehaviour where T : MonoBehaviou
         {
             if (instance == null)
             {
-                instance = FindObjectOfType<T>();
-                if (instance == null)
-                {
-                    instance = new GameObject(typeof(T).Name).AddComponent<T>();
-                }
+                instance = SingletonMono<T>.FindOrMake(false);
             }
             return instance;
         }
