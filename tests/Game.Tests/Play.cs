@@ -45,6 +45,14 @@ public sealed class Play : IDisposable
 		Host.Run(1);
 	}
 
+	/// <summary>The app started again on the same device, against the same server.</summary>
+	public void Restart()
+	{
+		Engine.Reset();
+		GameManager.inited = false;
+		Host.Boot(Server.Url);
+	}
+
 	public void RunUntil(Func<bool> done, float seconds)
 	{
 		for (float t = 0; t < seconds && !done(); t += GameHost.Step) Host.Run(GameHost.Step);
