@@ -74,8 +74,7 @@ public class ConvertItem : MonoBehaviour, iMessageBox
 	public void OnClick_Convert()
 	{
 		SoundManager.PlayButtonClick();
-		// Checks materials first and then inventory space. Both must pass before anything is
-		// consumed.
+		// Checks materials, inventory space and gold. All must pass before anything is consumed.
 		if (SingletonMono_Destroyable<InventoryManager>.Instance.GetItemCount(this.item) < this.item.GetMaterialAmountForConvert())
 		{
 			SingletonMono_Destroyable<Toast>.Instance.Show(eToastType.CenterMessage, Locale.Text("재료가 부족합니다."), string.Empty, 0);
@@ -84,11 +83,16 @@ public class ConvertItem : MonoBehaviour, iMessageBox
 		{
 			SingletonMono_Destroyable<Toast>.Instance.Show(eToastType.CenterMessage, eToastMessage.FullInventory);
 		}
+		else if (!Singleton<DataManager>.Instance.IsEnoughAsset(eAssetType.Gold, this.item.GetGoldAmountForConvert()))
+		{
+			SingletonMono_Destroyable<MessageBoxManager>.Instance.Show(this, eMessageBoxType.NotEnoughAssetConfirm, eAssetType.Gold, (long)this.item.GetGoldAmountForConvert());
+		}
 		else
 		{
 			// Materials are consumed before the upgraded copy is added. The copy's count is forced
 			// to 1 because ShallowCopy keeps the source stack count.
 			SingletonMono_Destroyable<InventoryManager>.Instance.ConsumeItem(this.item, this.item.GetMaterialAmountForConvert());
+			Singleton<DataManager>.Instance.UpdateAsset(eAssetType.Gold, -this.item.GetGoldAmountForConvert());
 			ItemInfo item = this.item.ShallowCopy(false);
 			item.itemQuality += 1;
 			item.count = 1;

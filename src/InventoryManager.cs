@@ -959,10 +959,6 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
         SingletonMono_Destroyable<AssetUI>.Instance.UpdateAsset(itemInfo, beforeCount, -subCount);
     }
 
-    /// <summary>
-    /// Unlike the ItemInfo overload, the slot's count display is not refreshed when a stack
-    /// shrinks.
-    /// </summary>
     private void ConsumeItem(eItemID itemID)
     {
         List<ItemInfo> itemList = GetItemDataList();
@@ -981,6 +977,7 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
             else
             {
                 item.count--;
+                item.itemSlot.UpdateInfo();
                 break;
             }
         }
