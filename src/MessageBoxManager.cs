@@ -57,7 +57,9 @@ public class MessageBoxManager : SingletonMono_Destroyable<MessageBoxManager>
             SingletonMono_Destroyable<GameManager>.Instance.SetPause(false);
 
         box.caller.OnResult(box.type, result, box.go);
-        Destroy(box.go);
+        // Hidden now, destroyed later: a closing box's own Invoke (ShowProgress after 0.5 s) still runs.
+        box.go.SetActive(false);
+        Destroy(box.go, 1f);
     }
 
     /// <summary>

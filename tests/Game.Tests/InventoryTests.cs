@@ -63,7 +63,7 @@ public class InventoryTests
 		Assert.Equal("아이템을 장착 했습니다.", ToastText(p));
 	}
 
-	static System.Collections.Generic.List<ItemInfo> Items => DataManager.Instance.userData.userInventoryData.GetItemList();
+	public static System.Collections.Generic.List<ItemInfo> Items => DataManager.Instance.userData.userInventoryData.GetItemList();
 
 	[Fact]
 	public void EquipsAndUnequipsRunesAndShowsTheirStats()
