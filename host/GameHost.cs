@@ -90,14 +90,21 @@ public class GameHost
 		MethodInfo method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
 			.Where(m => m.Name == methodName).OrderBy(m => m.GetParameters().Length).First();
 		object[] args = method.GetParameters().Select((p, i) =>
-			i == 0 && words.Length > 1 ? Convert(words[1], p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
+			i == 0 && words.Length > 1 ? Convert(words[1], p.ParameterType, target) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
 		method.Invoke(target, args);
 		Run(Step);
 		return "";
 	}
 
-	static object Convert(string text, Type type)
+	static object Convert(string text, Type type, Component target)
 	{
+		// A GameObject argument is the touched child of that name; a toggle there flips first, as NGUI's does.
+		if (type == typeof(GameObject))
+		{
+			GameObject go = target.transform.Find(text).gameObject;
+			if (go.GetComponent<UIToggle>() is UIToggle toggle) toggle.value = !toggle.value;
+			return go;
+		}
 		if (type.IsEnum) return Enum.Parse(type, text);
 		return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
 	}

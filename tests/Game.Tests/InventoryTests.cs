@@ -144,8 +144,7 @@ public class InventoryTests
 		p.Do("tap InventoryUI.OnClick_Sell");
 		p.Do("tap ItemSell.OnClick_SetupFilter");
 		p.Host.Run(0.2f);
-		ItemSellFilter filter = p.Get<ItemSellFilter>();
-		for (int i = 3; i < 7; i++) filter.optionToggle[i].value = false;
+		p.Do("tap ItemSellFilter.OnClick_Toggle optionToggle3");
 		p.Do("tap ItemSellFilter.OnClick_Save");
 		p.Host.Run(0.2f);
 		Assert.False(p.Get<ItemSell>().sellButton.isEnabled);
@@ -173,9 +172,8 @@ public class InventoryTests
 			Add(Singleton<ItemData>.Instance.GetItem(eItemID.Sword, q));
 		p.Do("tap InventoryUI.OnClick_Sort");
 		p.Host.Run(0.2f);
-		ItemSortOption box = p.Get<ItemSortOption>();
-		bool[] ascByGrade = { false, true, false, true, false, false };
-		for (int i = 0; i < 6; i++) box.optionToggle[i].value = ascByGrade[i];
+		p.Do("tap ItemSortOption.OnClick_Toggle 1");
+		p.Do("tap ItemSortOption.OnClick_Toggle 3");
 		p.Do("tap ItemSortOption.OnClick_Save");
 		Assert.Equal("0,1,0,1,0,0,", PlayerPrefs.GetString("ItemSortOption"));
 		var swords = Items.Where(i => i.itemID == eItemID.Sword).Select(i => i.itemQuality).ToArray();
