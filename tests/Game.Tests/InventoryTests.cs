@@ -37,30 +37,36 @@ public class InventoryTests
 		p.Host.Run(0.2f);
 		p.Do("tap CharacterInventoryItem.OnClick_Item");
 		UserCharacterInfo hero = CharacterInventoryUI.Instance.characterInfoItem.GetHero();
-		ItemInfo weapon = new[] { eItemID.Sword, eItemID.Bow, eItemID.Staff, eItemID.AssassinSword }
-			.Select(id => Singleton<ItemData>.Instance.GetItem(id)).First(hero.CanEquipmentItem);
-		ItemInfo item = Add(weapon);
-		int before = DataManager.Instance.userData.userInventoryData.GetItemList().Count;
+		eItemID id = new[] { eItemID.Sword, eItemID.Bow, eItemID.Staff, eItemID.AssassinSword }
+			.First(i => hero.CanEquipmentItem(Singleton<ItemData>.Instance.GetItem(i)));
+		ItemInfo weak = Add(Singleton<ItemData>.Instance.GetItem(id, eItemQuality.C));
+		ItemInfo strong = Add(Singleton<ItemData>.Instance.GetItem(id, eItemQuality.A));
+		int count = Items.Count;
 
-		Tap(p, item.itemSlot, "OnClick_Item");
+		Tap(p, weak.itemSlot, "OnClick_Item");
 		p.Do("tap DetailItemInfo.OnClick_Button2");
 		Assert.Equal("아이템을 장착 했습니다.", ToastText(p));
+		Assert.Equal(eItemQuality.C, hero.GetItem(eEquipSlotType.Weapon).itemQuality);
+		Assert.Equal(count - 1, Items.Count);
+		Tap(p, strong.itemSlot, "OnClick_Item");
+		p.Do("tap DetailItemInfo.OnClick_Button2");
 		ItemInfo equipped = hero.GetItem(eEquipSlotType.Weapon);
-		Assert.Equal(weapon.itemID, equipped.itemID);
-		Assert.DoesNotContain(item, DataManager.Instance.userData.userInventoryData.GetItemList());
+		Assert.Equal(eItemQuality.A, equipped.itemQuality);
+		Assert.Equal(eItemQuality.C, Items.Single(i => i.itemID == id).itemQuality);
 
 		p.Do("tap CharacterInventoryItem.OnClick_Item");
 		Tap(p, equipped.itemSlot, "OnClick_Item");
 		p.Do("tap DetailItemInfo.OnClick_Button2");
 		Assert.Equal("아이템을 장착 해제 했습니다.", ToastText(p));
 		Assert.Null(hero.GetItem(eEquipSlotType.Weapon));
-		Assert.Equal(before, DataManager.Instance.userData.userInventoryData.GetItemList().Count);
+		Assert.Equal(count, Items.Count);
 
 		p.Do("tap CharacterInventoryUI.OnClick_AutoEquip");
 		p.Host.Run(0.2f);
 		p.Do("tap AutoEquipItem.OnClick_Equip");
-		Assert.Equal(weapon.itemID, hero.GetItem(eEquipSlotType.Weapon).itemID);
 		Assert.Equal("아이템을 장착 했습니다.", ToastText(p));
+		Assert.Equal(eItemQuality.A, hero.GetItem(eEquipSlotType.Weapon).itemQuality);
+		Assert.Equal(eItemQuality.C, Items.Single(i => i.itemID == id).itemQuality);
 	}
 
 	public static System.Collections.Generic.List<ItemInfo> Items => DataManager.Instance.userData.userInventoryData.GetItemList();
@@ -132,7 +138,7 @@ public class InventoryTests
 		p.Do("tap DetailItemInfo.OnClick_Button2");
 		Assert.Equal(eMessageBoxType.SimpleConfirm, MessageBoxManager.Instance.GetCurrentMessageBoxType());
 		Assert.Contains(scroll, Items);
-		MessageBoxManager.Instance.CloseMessageBox(eMessageBoxResult.Confirm);
+		p.Do("tap MessageBoxManager.OnClick_Confirm");
 		Assert.DoesNotContain(scroll, Items);
 	}
 
