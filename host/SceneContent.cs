@@ -95,6 +95,10 @@ public static class SceneContent
 		Engine.Content["SettingContact.tabButton"] = "2";
 		Engine.Content["SettingContact.tabSprite"] = "2";
 		Engine.Content["SettingContact.tabContent"] = "2";
+		Engine.Content["SettingContact.inputEmail"] = "label=emailText";
+		Engine.Content["SettingContact.inputContent"] = "label=contentText";
+		Engine.Content["SettingNickname.nicknameInput"] = "label=nickname";
+		Engine.Content["SettingUserInfo.nicknameInput"] = "label=nickname";
 		Engine.Content["SettingPush.option"] = "1";
 		Engine.Content["SettingSound.option"] = "4";
 		Engine.Content["ShowUserInfo.panel"] = "3";

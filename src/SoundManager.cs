@@ -343,8 +343,7 @@ public class SoundManager : SingletonMono_Destroyable<SoundManager>
 				currentPlayBGMIndex = 0;
 			
 			SetBGM( "Sound/Music/" + bgmPath );
-			// Volume comes straight from the slider, which skips the on/off check in SetBGMVolume.
-			bgm.volume = GameOption.GetOptionSliderValue( eOptionType.BackgroundSoundVolume );
+			SetBGMVolume();
 			bgm.loop = false;
 			// CancelInvoke drops every pending Invoke on this component.
 			CancelInvoke();
@@ -355,7 +354,7 @@ public class SoundManager : SingletonMono_Destroyable<SoundManager>
 			bgmPath = "Sound/Music/" + bgmFile;
 	
 			SetBGM( bgmPath );
-			bgm.volume = GameOption.GetOptionSliderValue( eOptionType.BackgroundSoundVolume );
+			SetBGMVolume();
 			bgm.loop = false;
 			bgm.time = startTime;
 			CancelInvoke();

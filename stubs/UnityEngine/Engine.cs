@@ -369,6 +369,9 @@ namespace UnityEngine
                     }
                     f.SetValue(target, v);
                 }
+                foreach (var f in Fillable(t))
+                    if (Kind(f.FieldType) == 5 && Content.TryGetValue(t.Name + "." + f.Name, out var link) && f.GetValue(target) is object c)
+                        c.GetType().GetField(link.Split('=')[0]).SetValue(c, t.GetField(link.Split('=')[1]).GetValue(target));
             }
             finally { filling.Remove(t); }
         }
@@ -376,7 +379,8 @@ namespace UnityEngine
         /// <summary>
         /// What the scene and prefab files hold in array fields, by "Class.field": a count ("9"), a count
         /// with an enum field of each element set to its index ("2:buffMenuType"), or the classes that
-        /// the elements carry ("HeroUI,QuestUI"). An array not named here is empty.
+        /// the elements carry ("HeroUI,QuestUI"). An array not named here is empty. For a component field,
+        /// "member=field" links that member to another field of the owner (an input's "label=nickname").
         /// </summary>
         public static readonly Dictionary<string, string> Content = new Dictionary<string, string>();
 
