@@ -53,6 +53,8 @@ public class SettingsTests
 			p.Do("tap RankingItem.OnClick_Item");
 			p.RunUntil(() => p.Do("show ShowUserInfo").Contains("userNickname: Rival"), 5);
 			Assert.Equal("m_07", p.Get<ShowUserInfo>().userPortrait.spriteName);
+			Assert.Equal(4, p.Get<ShowUserInfo>().grid[1].transform.childCount);
+			Assert.Contains("currentPvPInfo1/rating: 1000", p.Do("show ShowUserInfo"));
 			Assert.False(p.Get<ShowUserInfo>().portraitChange.activeSelf);
 		}
 		finally
