@@ -46,6 +46,7 @@ public class SettingsTests
 			Assert.Contains("userTeamBattlePower: 팀 전투력:", p.Do("show ShowUserInfo"));
 			Assert.Equal(4, p.Get<ShowUserInfo>().grid[1].transform.childCount);
 			Assert.True(p.Get<ShowUserInfo>().portraitChange.activeSelf);
+			Assert.True(p.Get<ShowUserInfo>().emptyRuneInfo.gameObject.activeSelf);
 			p.Do("tap MessageBoxManager.OnClick_Close");
 
 			p.Do("tap UIManager.OnClick_ShowRanking");
