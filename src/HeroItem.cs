@@ -242,21 +242,20 @@ public class HeroItem : MonoBehaviour
 
 		if (DataManager.Instance.IsEnoughAsset(eAssetType.Silver, levelUpGold) == false)
 		{
-			// Not affording N also disables smaller buttons; for example failing +100 turns off +1
-			// and +10 too until the next refresh recalculates them.
+			// Not affording N also disables the larger buttons.
 			if (increaseLevel == 1)
-				button[0].isEnabled = false;
-			else if (increaseLevel == 10)
-			{
-				button[0].isEnabled = false;
-				button[1].isEnabled = false;
-			}
-			else
 			{
 				button[0].isEnabled = false;
 				button[1].isEnabled = false;
 				button[2].isEnabled = false;
 			}
+			else if (increaseLevel == 10)
+			{
+				button[1].isEnabled = false;
+				button[2].isEnabled = false;
+			}
+			else
+				button[2].isEnabled = false;
 
 			return;
 		}

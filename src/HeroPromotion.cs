@@ -186,7 +186,7 @@ public class HeroPromotion : MonoBehaviour, iMessageBox {
         }
         // Nothing is spent until all three checks pass; the grade itself goes up later, when the
         // progress animation ends.
-        Singleton<DataManager>.Instance.UpdateAsset(eAssetType.Gold, hero.GetPromotionAmount());
+        Singleton<DataManager>.Instance.UpdateAsset(eAssetType.Gold, -hero.GetPromotionAmount());
         SingletonMono_Destroyable<InventoryManager>.Instance.ConsumeItem(essence, hero.GetUpgradeEssenceCount());
         SingletonMono_Destroyable<InventoryManager>.Instance.ConsumeItem(material, hero.GetUpgradeMaterialCount());
         SingletonMono_Destroyable<MessageBoxManager>.Instance.CloseMessageBox(eMessageBoxResult.Confirm);

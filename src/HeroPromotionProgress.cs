@@ -87,11 +87,10 @@ public class HeroPromotionProgress : MonoBehaviour {
         // Grades 3 and 5 change the skill list, so only these grades rebuild it.
         if (hero.GetGrade() == 3 || hero.GetGrade() == 5) {
             SingletonMono_Destroyable<HeroUI>.Instance.heroInfoUI.skillList.UpdateSkill();
+            // The battle unit learns its new skill only after the grade has risen.
+            SingletonMono_Destroyable<UnitManager>.Instance.GetHero(hero).AddNewSkill();
         }
         SingletonMono_Destroyable<HeroUI>.Instance.heroInfoUI.UpdateInfo();
-        
-        // The battle unit learns its new skill only after the grade has risen.
-        SingletonMono_Destroyable<UnitManager>.Instance.GetHero(hero).AddNewSkill();
 		
 		if (SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.HeroPromote) {
 			SingletonMono_Destroyable<SelectArrow>.Instance.DoHide();

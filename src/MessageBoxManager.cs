@@ -57,7 +57,9 @@ public class MessageBoxManager : SingletonMono_Destroyable<MessageBoxManager>
             SingletonMono_Destroyable<GameManager>.Instance.SetPause(false);
 
         box.caller.OnResult(box.type, result, box.go);
-        Destroy(box.go);
+        // Hidden now, destroyed later: boxes Invoke their next step (0.5 s) after closing.
+        box.go.SetActive(false);
+        Destroy(box.go, 1f);
     }
 
     /// <summary>

@@ -221,8 +221,7 @@ public class UserData : iWWWResult
 
     public long GetAssetAmount(Server1.eAssetType assetType)
     {
-        // The stored value is halved on read. For example, a stored 10 is returned as 5.
-        return (long)userSaveData.asset[(int)assetType] / 2;
+        return (long)userSaveData.asset[(int)assetType];
     }
 
     public int GetExpandedArtifactRowCount()
@@ -301,12 +300,9 @@ public class UserData : iWWWResult
         return false;
     }
 
-    /// <summary>
-    /// Uses the current stage, not the maximum. For example, stage 40 gives 120 points.
-    /// </summary>
     public int GetAmountRebirthPoint()
     {
-        return GetCurrentStageLevel() * 3;
+        return GetClearedMaxStageLevel() * 3;
     }
 
     /// <summary>
