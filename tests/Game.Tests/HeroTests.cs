@@ -143,4 +143,67 @@ public class HeroTests
 		Assert.Equal(1, row.hero.level);
 		Assert.Equal(1, GameManager.Instance.GetCurrentStage());
 	}
+
+	[Fact]
+	public void ShortfallsSpendNothing()
+	{
+		using Play p = new Play();
+		UserCharacterInfo hero = OpenHeroInfo(p);
+		p.Do("tap HeroInfoUI.OnClick_Reinforce1");
+		Assert.Equal(eMessageBoxType.NotEnoughAssetConfirm, MessageBoxManager.Instance.GetCurrentMessageBoxType());
+		p.Do("tap MessageBoxManager.OnClick_Close");
+		p.Do("tap HeroInfoSkillItem#0.OnClick_LevelUp");
+		Assert.Equal(eMessageBoxType.NotEnoughAssetConfirm, MessageBoxManager.Instance.GetCurrentMessageBoxType());
+		p.Do("tap MessageBoxManager.OnClick_Close");
+		Assert.Equal(0, hero.reinforceLevel);
+		Assert.Equal(1, ((SkillData)hero.GetSkillList()[0]).level);
+
+		DataManager.Instance.UpdateAsset(eAssetType.Gold, hero.GetPromotionAmount());
+		p.Do("tap HeroInfoUI.OnClick_Promotion");
+		p.Do("tap HeroPromotion.OnClick_Process");
+		Assert.Equal(eMessageBoxType.NotEnoughItemConfirm, MessageBoxManager.Instance.GetCurrentMessageBoxType());
+		Assert.Equal(hero.GetPromotionAmount(), Amount(eAssetType.Gold));
+		p.Do("tap MessageBoxManager.OnClick_Close");
+		p.Do("tap MessageBoxManager.OnClick_Close");
+
+		p.Do("tap HeroInfoUI.OnClick_Close");
+		HeroItem row = p.Get<HeroItem>(0);
+		DataManager.Instance.UpdateAsset(eAssetType.Silver, hero.GetAmountForLevelUp(1));
+		p.Host.Run(1);
+		p.Do("tap HeroItem#0.OnClick_Button3");
+		Assert.True(row.button[0].isEnabled);
+		Assert.False(row.button[2].isEnabled);
+		p.Do("tap HeroItem#0.OnClick_Button1");
+		p.Do("tap HeroItem#0.OnClick_Button1");
+		Assert.Equal(2, hero.level);
+		Assert.Equal(0, Amount(eAssetType.Silver));
+		Assert.False(row.button[0].isEnabled);
+	}
+
+	[Fact]
+	public void PurchaseFormationAndRebirthRefusals()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		p.Do("tap MainMenu.OnClick_Hero");
+		p.Do("tap HeroUI.OnClick_Rebirth");
+		Assert.False(p.Get<RebirthConfirm>().ok.isEnabled);
+		p.Do("tap MessageBoxManager.OnClick_Close");
+
+		p.Do("tap HeroUI.OnClick_OpenAllHeroList");
+		p.Host.Run(1);
+		p.Do("tap AllHeroItem#4.OnClick_Item");
+		p.Do("tap AllHeroList.OnClick_Purchase");
+		Assert.False(p.Get<NeedAssetQuestion>().buttonOK.isEnabled);
+		p.Do("tap MessageBoxManager.OnClick_Close");
+		Assert.False(p.Get<AllHeroItem>(4).GetHero().purchased);
+		p.Do("tap MessageBoxManager.OnClick_Close");
+
+		p.Do("tap HeroUI.OnClick_OpenTeamManagement");
+		p.Host.Run(1);
+		for (int i = 0; i < 9; i++) p.Do("tap PositionItem#" + i + ".OnClick_Item");
+		p.Do("tap TeamManagementUI.OnClick_Apply");
+		Assert.Equal("한 명이상 배치를 해야합니다.", Toast.Instance.normalLabel.text);
+		Assert.Equal(4, DataManager.Instance.userData.userCharacterData.GetAllocatedCharacterList(eFormationType.All).Count);
+	}
 }

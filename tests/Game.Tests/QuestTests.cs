@@ -1,18 +1,84 @@
-using System;
 using Server1;
 using Xunit;
-using Xunit.Abstractions;
 
 public class QuestTests
 {
-	readonly ITestOutputHelper o;
-	public QuestTests(ITestOutputHelper o) { this.o = o; }
+	static long Silver => DataManager.Instance.GetAssetAmount(eAssetType.Silver);
+
+	static void OpenQuests(Play p)
+	{
+		p.StartGame();
+		p.Do("tap MainMenu.OnClick_Quest");
+		p.Host.Run(0.5f);
+	}
+
+	static void SkipGuide(Play p)
+	{
+		for (int i = 0; i < 10 && GuideManager.Instance.IsShow(); i++) p.Do("tap GuideManager.OnClick_Guide");
+	}
 
 	[Fact]
-	public void Explore()
+	public void OpenLevelUpAndCollect()
 	{
 		using Play p = new Play();
-		p.StartGame();
-		for (int i = 0; i < 20; i++) { p.Host.Run(1); o.WriteLine(i + " " + GameManager.Instance.GetCurrentStage() + " " + DataManager.Instance.GetAssetAmount(eAssetType.Silver)); }
+		OpenQuests(p);
+		Assert.Equal(9, p.Get<QuestUI>().grid.transform.childCount);
+		QuestInfo quest = p.Get<QuestItem>(0).GetQuestInfo();
+		DataManager.Instance.UpdateAsset(eAssetType.Silver, 1000);
+		long price = quest.GetQuestOpenAmount();
+		p.Do("tap QuestItem#0.OnClick_LevelUp1");
+		SkipGuide(p);
+		Assert.True(quest.isOpen);
+		Assert.Equal(1000 - price, Silver);
+
+		price += quest.GetLevlUpNeedAmount(10);
+		p.Do("tap QuestItem#0.OnClick_LevelUp2");
+		Assert.Equal(11, quest.level);
+		Assert.Equal(1000 - price, Silver);
+
+		p.RunUntil(() => quest.canGetReward, 3);
+		long reward = quest.GetRewardAmount();
+		p.Do("tap QuestItem#0.OnClick_GetReward");
+		Assert.Equal(1000 - price + reward, Silver);
+		Assert.False(quest.canGetReward);
+	}
+
+	[Fact]
+	public void AutoQuestCollectsItself()
+	{
+		using Play p = new Play();
+		OpenQuests(p);
+		QuestInfo quest = p.Get<QuestItem>(0).GetQuestInfo();
+		DataManager.Instance.UpdateAsset(eAssetType.Silver, 1000);
+		p.Do("tap QuestItem#0.OnClick_LevelUp1");
+		SkipGuide(p);
+		long silver = Silver - quest.GetAutoQuestSilverAmount();
+		p.Do("tap QuestUI.OnClick_AutoQuestGold");
+		SkipGuide(p);
+		Assert.True(quest.isAuto);
+		Assert.Equal(silver, Silver);
+		p.Host.Run(2.5f);
+		Assert.Equal(silver + 2 * quest.GetRewardAmount(), Silver);
+	}
+
+	[Fact]
+	public void MistakesChangeNothing()
+	{
+		using Play p = new Play();
+		OpenQuests(p);
+		QuestInfo quest = p.Get<QuestItem>(0).GetQuestInfo();
+		p.Do("tap QuestUI.OnClick_AutoQuestGold");
+		Assert.Equal("퀘스트를 먼저 오픈해주세요.", Toast.Instance.normalLabel.text);
+		Assert.False(quest.isAuto);
+		p.Do("tap QuestItem#0.OnClick_LevelUp1");
+		Assert.Equal(eMessageBoxType.NotEnoughAssetConfirm, MessageBoxManager.Instance.GetCurrentMessageBoxType());
+		p.Do("tap MessageBoxManager.OnClick_Close");
+		Assert.False(quest.isOpen);
+
+		DataManager.Instance.UpdateAsset(eAssetType.Silver, quest.GetQuestOpenAmount());
+		p.Do("tap QuestItem#0.OnClick_LevelUp1");
+		SkipGuide(p);
+		p.Do("tap QuestItem#0.OnClick_GetReward");
+		Assert.Equal(0, Silver);
 	}
 }
