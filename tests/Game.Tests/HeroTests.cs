@@ -13,7 +13,7 @@ public class HeroTests
 		p.Do("tap MainMenu.OnClick_Hero");
 		UserCharacterInfo hero = p.Get<HeroItem>(0).hero;
 		p.Do("tap HeroItem#0.OnClick_Item");
-		if (!p.Get<HeroUI>().heroInfoUI.gameObject.activeInHierarchy) p.Do("tap HeroItem#0.OnClick_Item");
+		p.Do("tap HeroItem#0.OnClick_Item");
 		Assert.True(p.Get<HeroUI>().heroInfoUI.gameObject.activeInHierarchy);
 		p.Host.Run(0.5f);
 		return hero;
