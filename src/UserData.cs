@@ -300,12 +300,9 @@ public class UserData : iWWWResult
         return false;
     }
 
-    /// <summary>
-    /// Uses the current stage, not the maximum. For example, stage 40 gives 120 points.
-    /// </summary>
     public int GetAmountRebirthPoint()
     {
-        return GetCurrentStageLevel() * 3;
+        return GetClearedMaxStageLevel() * 3;
     }
 
     /// <summary>
