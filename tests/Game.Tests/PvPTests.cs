@@ -182,4 +182,18 @@ public class PvPTests
 		Assert.True(p.Get<PvPItem>().searchButton.isEnabled);
 		Assert.Equal(eGameType.Stage, GameManager.Instance.GetCurrentGameType());
 	}
+
+	[Fact]
+	public void TicketsMadeWhileAwayStopAtTheMaximum()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		UserSaveData save = DataManager.Instance.userData.userSaveData;
+		save.pvpTicketCrateTime = Util.GetAddTime(-8 * 3600);
+		p.Host.Run(0.1f);
+		p.Do("tap MainMenu.OnClick_PvP");
+		p.Do("tap PvPUI.OnClick_Tab2");
+		p.Do("tap PvPUI.OnClick_Ticket");
+		Assert.Contains("보유량: 2/2", p.Do("show ToolTip"));
+	}
 }
