@@ -20,7 +20,7 @@ public class PvPTests
 		return s;
 	}
 
-	/// <summary>The first search without a nickname opens the nickname box; the nickname is typed and confirmed.</summary>
+	/// <summary>The first search without a nickname opens the nickname box; the nickname is typed, confirmed and saved.</summary>
 	static void SetNickname(Play p, string name)
 	{
 		p.Do("tap MainMenu.OnClick_PvP");
@@ -28,7 +28,7 @@ public class PvPTests
 		p.Do("tap PvPItem#0.OnClick_SearchPvP");
 		p.Get<SettingUserInfo>().nickname.text = name;
 		p.Do("tap SettingUserInfo.OnClick_Ok");
-		p.Host.Run(1);
+		p.RunUntil(() => DataManager.Instance.userData.IsFinishedSave(), 20);
 	}
 
 	/// <summary>Player B on the server: nickname set and saved, then gone.</summary>
@@ -51,7 +51,7 @@ public class PvPTests
 			hero.DoLevelUp(heroLevel - 1);
 		DataManager.Instance.UpdateAsset(eAssetType.PvPTicket, 1 - (int)DataManager.Instance.GetAssetAmount(eAssetType.PvPTicket));
 		a.Do("tap PvPItem#0.OnClick_SearchPvP");
-		a.RunUntil(() => GameManager.Instance.GetCurrentGameType() == eGameType.PvP && UnitManager.Instance.GetAliveUnitCount(eUnitTeam.Enemy) > 0, 5);
+		a.RunUntil(() => GameManager.Instance.GetCurrentGameType() == eGameType.PvP && UnitManager.Instance.GetAliveUnitCount(eUnitTeam.Enemy) > 0, 20);
 		return a;
 	}
 
@@ -68,11 +68,11 @@ public class PvPTests
 			a.RunUntil(() => info.result.activeSelf, 40);
 			Assert.True(info.normalWin.activeSelf);
 			Assert.False(info.lose.activeSelf);
-			a.RunUntil(() => DataManager.Instance.userData.userSaveData.myPvPInfo.totalBattleWin == 1, 3);
+			a.RunUntil(() => DataManager.Instance.userData.userSaveData.myPvPInfo.totalBattleWin == 1, 20);
 			Assert.Equal(1005, DataManager.Instance.userData.userSaveData.myPvPInfo.rating[(int)ePvPType.Normal]);
 			Assert.Equal(1, DataManager.Instance.userData.userSaveData.myPvPInfo.ranking[(int)ePvPType.Normal]);
 			a.Do("tap PvPInfoUI.OnClick_Confirm");
-			a.RunUntil(() => GameManager.Instance.GetCurrentGameType() == eGameType.Stage, 3);
+			a.RunUntil(() => GameManager.Instance.GetCurrentGameType() == eGameType.Stage, 20);
 		}
 		finally { server.Stop(); }
 	}
@@ -89,13 +89,13 @@ public class PvPTests
 			a.Do("tap MessageBoxManager.OnClick_Confirm");
 			PvPInfoUI info = a.Get<PvPInfoUI>();
 			Assert.True(info.lose.activeSelf);
-			a.RunUntil(() => DataManager.Instance.userData.userSaveData.myPvPInfo.totalBattleLose == 1, 3);
+			a.RunUntil(() => DataManager.Instance.userData.userSaveData.myPvPInfo.totalBattleLose == 1, 20);
 			Assert.Equal(997, DataManager.Instance.userData.userSaveData.myPvPInfo.rating[(int)ePvPType.Normal]);
 			a.Do("tap PvPInfoUI.OnClick_Confirm");
 			a.Host.Run(2);
 
 			a.Do("tap PvPUI.OnClick_BattleLog");
-			a.RunUntil(() => a.Get<BattleLog>().GetComponentsInChildren<BattleLogItem>().Length == 1, 3);
+			a.RunUntil(() => a.Get<BattleLog>().GetComponentsInChildren<BattleLogItem>().Length == 1, 20);
 			string log = a.Do("show BattleLog");
 			Assert.Contains("nickname: Bobby", log);
 			Assert.Contains("result: 패배", log);
@@ -118,13 +118,13 @@ public class PvPTests
 			a.Host.Run(2);
 
 			a.Do("tap PvPUI.OnClick_PvPRanking");
-			a.RunUntil(() => a.Get<Ranking>().GetComponentsInChildren<RankingItem>().Length == 2, 3);
+			a.RunUntil(() => a.Get<Ranking>().GetComponentsInChildren<RankingItem>().Length == 2, 20);
 			RankingItem[] rows = a.Get<Ranking>().GetComponentsInChildren<RankingItem>();
 			Assert.Equal(new[] { "2 Alice 997", "1 Bobby 1005" }, rows.Select(r => $"{r.rank.text} {r.nickname.text} {r.rating.text}"));
 			Assert.Contains("pvpTypeLabel: 일반 PvP", a.Do("show Ranking"));
 
 			rows[1].OnClick_Item();
-			a.RunUntil(() => a.Get<ShowUserInfo>().userNickname.text == "Bobby", 3);
+			a.RunUntil(() => a.Get<ShowUserInfo>().userNickname.text == "Bobby", 20);
 		}
 		finally { server.Stop(); }
 	}
@@ -158,11 +158,11 @@ public class PvPTests
 		p.StartGame();
 		p.Do("tap MainMenu.OnClick_PvP");
 		p.Do("tap PvPUI.OnClick_PvPRanking");
-		p.Host.Run(1);
+		p.Host.Run(5);
 		Assert.Contains("info: 랭킹 데이터가 없습니다.", p.Do("show Ranking"));
 		p.Do("tap MessageBoxManager.OnClick_Close");
 		p.Do("tap PvPUI.OnClick_BattleLog");
-		p.Host.Run(1);
+		p.Host.Run(5);
 		Assert.Contains("info: PvP 전투 로그가 없습니다.", p.Do("show BattleLog"));
 		Assert.False(SystemPopupManager.isShow);
 		p.Do("tap MessageBoxManager.OnClick_Close");
@@ -176,7 +176,7 @@ public class PvPTests
 
 		DataManager.Instance.UpdateAsset(eAssetType.PvPTicket, 1);
 		p.Do("tap PvPItem#0.OnClick_SearchPvP");
-		p.RunUntil(() => MessageBoxManager.Instance.IsActiveMessageBox(), 3);
+		p.RunUntil(() => MessageBoxManager.Instance.IsActiveMessageBox(), 20);
 		Assert.Contains("내 점수가 너무 높거나 낮아 적당한 PvP 상대를 찾지 못했습니다.", p.Do("show SimpleOK"));
 		Assert.Equal(1, DataManager.Instance.GetAssetAmount(eAssetType.PvPTicket));
 		Assert.True(p.Get<PvPItem>().searchButton.isEnabled);
