@@ -188,8 +188,7 @@ public class PvPTests
 	{
 		using Play p = new Play();
 		p.StartGame();
-		UserSaveData save = DataManager.Instance.userData.userSaveData;
-		save.pvpTicketCrateTime = Util.GetAddTime(-8 * 3600);
+		DataManager.Instance.userData.userSaveData.pvpTicketCrateTime = Util.GetAddTime(-8 * 3600);
 		p.Host.Run(0.1f);
 		p.Do("tap MainMenu.OnClick_PvP");
 		p.Do("tap PvPUI.OnClick_Tab2");
