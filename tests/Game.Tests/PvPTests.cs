@@ -122,9 +122,23 @@ public class PvPTests
 			RankingItem[] rows = a.Get<Ranking>().GetComponentsInChildren<RankingItem>();
 			Assert.Equal(new[] { "2 Alice 997", "1 Bobby 1005" }, rows.Select(r => $"{r.rank.text} {r.nickname.text} {r.rating.text}"));
 			Assert.Contains("pvpTypeLabel: 일반 PvP", a.Do("show Ranking"));
-
-			rows[1].OnClick_Item();
+			a.Do("tap RankingItem#1.OnClick_Item");
 			a.RunUntil(() => a.Get<ShowUserInfo>().userNickname.text == "Bobby", 20);
+			a.Do("tap MessageBoxManager.OnClick_Close");
+
+			a.Do("tap Ranking.OnClick_SelecePvPType");
+			a.Do("tap SelectUIItem#1.OnClick_Item");
+			a.RunUntil(() => a.Get<Ranking>().GetComponentsInChildren<RankingItem>().Length == 2, 20);
+			rows = a.Get<Ranking>().GetComponentsInChildren<RankingItem>();
+			Assert.Equal(new[] { "1 Alice 1000", "2 Bobby 1000" }, rows.Select(r => $"{r.rank.text} {r.nickname.text} {r.rating.text}"));
+			Assert.Contains("pvpTypeLabel: 시즌 PvP", a.Do("show Ranking"));
+			a.Do("tap Ranking.OnClick_SelecePvPSeason");
+			a.Do("tap SelectUIItem#1.OnClick_Item");
+			a.Host.Run(5);
+			int last = DataManager.Instance.commonData.pvpInfo.GetCurrentSeasonCount(ePvPType.Season) - 1;
+			Assert.Contains("pvpSeasonLabel: 시즌 " + last, a.Do("show Ranking"));
+			Assert.Contains("info: 랭킹 데이터가 없습니다.", a.Do("show Ranking"));
+			Assert.Empty(a.Get<Ranking>().GetComponentsInChildren<RankingItem>());
 		}
 		finally { server.Stop(); }
 	}
