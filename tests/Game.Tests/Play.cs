@@ -27,7 +27,7 @@ public sealed class Play : IDisposable
 		Host.Boot(Server.Url);
 	}
 
-	static int FreePort()
+	public static int FreePort()
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();

@@ -1,0 +1,146 @@
+using System;
+using System.IO;
+using Server1;
+using UnityEngine;
+using Xunit;
+
+public class SystemTests
+{
+	static string Popup(Play p) => SystemPopupManager.isShow ? p.Do("show SystemPopup") : "";
+
+	/// <summary>Runs the Start scene, lets the server answer the given version, and taps Start.</summary>
+	static void ToGameWithServerVersion(Play p, string version)
+	{
+		p.Host.Run(5);
+		p.RunUntil(() => SystemPopupManager.Instance.IsFinishCheck(), 10);
+		p.Server.ServerVersion = version;
+		p.Do("tap StartManager.OnClick_Start");
+	}
+
+	[Fact]
+	public void NewerMajorVersionHoldsTheGameSceneOnMustUpdate()
+	{
+		using Play p = new Play();
+		ToGameWithServerVersion(p, "1.3.0");
+		p.Host.Run(20);
+		Assert.Contains("필수 업데이트 안내", Popup(p));
+		Assert.False(GameManager.inited);
+	}
+
+	[Fact]
+	public void NewerMinorVersionShowsShallUpdateWhoseOKGoesOn()
+	{
+		using Play p = new Play();
+		ToGameWithServerVersion(p, "1.2.1");
+		p.RunUntil(() => SystemPopupManager.isShow, 10);
+		Assert.Contains("새 업데이트 버전이 있습니다.", Popup(p));
+		p.Do("tap SystemPopup.OnClick_Button2");
+		Assert.False(SystemPopupManager.isShow);
+		p.RunUntil(() => GameManager.inited, 40);
+	}
+
+	[Fact]
+	public void ServerAwayShowsRetryAndServerBackClosesIt()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		p.Server.Stop();
+		p.RunUntil(() => SystemPopupManager.isShow, 30);
+		Assert.Contains("서버 접속 에러", Popup(p));
+		p.Server.Start();
+		p.RunUntil(() => !SystemPopupManager.isShow, 21);
+	}
+
+	[Fact]
+	public void MailQueuedByTheServerArrivesInTheMailbox()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		MailInfoClass mail = new MailInfoClass { title = "gift" };
+		mail.assetList.Add(new AssetInfoClass { assetType = eAssetType.Jewel, amount = 50 });
+		p.Server.QueueMail(DataManager.Instance.GetUserID(), mail);
+		p.RunUntil(() => DataManager.Instance.userData.GetMailList().Exists(m => m.title == "gift"), 21);
+	}
+
+	[Fact]
+	public void UtilNowFollowsTheServerClock()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		Assert.InRange((DateTime.Parse(Util.Now()) - DateTime.Now).TotalSeconds, -3, 3);
+	}
+
+	static GameServer NewServer()
+	{
+		GameServer server = new GameServer(Play.FreePort(), Path.Combine(Path.GetTempPath(), "gameserver-" + Guid.NewGuid().ToString("N")));
+		server.Start();
+		return server;
+	}
+
+	[Fact]
+	public void GameTimeOutpacingTheServerClockBlocksAndQuits()
+	{
+		GameServer server = NewServer();
+		using (Play p = new Play("fast", server))
+		{
+			p.StartGame();
+			for (int i = 0; i < 70 * 30 && !Engine.QuitRequested; i++) Engine.Frame(GameHost.Step);
+			Assert.True(Engine.QuitRequested);
+		}
+		using (Play p = new Play("fast", server))
+		{
+			p.RunUntil(() => SystemPopupManager.isShow, 10);
+			Assert.Contains("계정 블럭", Popup(p));
+		}
+		server.Stop();
+	}
+
+	[Fact]
+	public void ProgressIsSavedEvery30Seconds()
+	{
+		GameServer server = NewServer();
+		long gold;
+		using (Play p = new Play("saver", server))
+		{
+			p.StartGame();
+			DataManager.Instance.UpdateAsset(eAssetType.Gold, 1234);
+			gold = DataManager.Instance.GetAssetAmount(eAssetType.Gold);
+			p.Host.Run(31);
+		}
+		using (Play p = new Play("saver", server))
+		{
+			p.StartGame();
+			Assert.True(DataManager.Instance.GetAssetAmount(eAssetType.Gold) >= gold);
+		}
+		server.Stop();
+	}
+
+	[Fact]
+	public void EscapeAsksToQuitAndConfirmingSavesAndQuits()
+	{
+		GameServer server = NewServer();
+		long gold;
+		using (Play p = new Play("quitter", server))
+		{
+			p.StartGame();
+			DataManager.Instance.UpdateAsset(eAssetType.Gold, 1234);
+			gold = DataManager.Instance.GetAssetAmount(eAssetType.Gold);
+			p.Do("key Escape");
+			Assert.Contains("게임을 종료할까요?", p.Do("show SimpleConfirm"));
+			p.Host.Run(1);
+			p.Do("key Escape");
+			Assert.False(MessageBoxManager.Instance.IsActiveMessageBox());
+			p.Host.Run(1);
+			p.Do("key Escape");
+			p.Do("tap MessageBoxManager.OnClick_Confirm");
+			p.RunUntil(() => Engine.QuitRequested, 5);
+		}
+		using (Play p = new Play("quitter", server))
+		{
+			p.StartGame();
+			Assert.Equal(gold, DataManager.Instance.GetAssetAmount(eAssetType.Gold));
+			Assert.Contains("stage: STAGE 1", p.Do("show GameManager"));
+		}
+		server.Stop();
+	}
+}
