@@ -108,5 +108,14 @@ public static class SceneContent
 		Engine.Content["StoreUI.tabSprite"] = "5";
 		Engine.Content["StoreUI.assetIcon"] = "3";
 		Engine.Content["UserInfoCharacterItem.star"] = "5";
+		Engine.Content["AlramIcon.newObject"] = "inactive";
+		// GameObject fields that hold others in the prefab (see Engine.In).
+		Engine.Content["HeroUI.main"] = "panel,grid,rebirthFrame,allHeroFrame,formationFrame";
+		Engine.Content["QuestUI.main"] = "panel,grid,questIcon,questInfo,questTitle,assetAmount,assetLabel,assetButton,button,activeFrame";
+		Engine.Content["InventoryUI.main"] = "characterInventory,amountForAddRuneSlot,titleForAddInventorySlot,amountForAddInventorySlot,expandRuneButton,expandInventoryButton,characterInventoryMenu,itemExtractMenu,newIcon";
+		Engine.Content["DetailItemInfo.window"] = "lockIcon,title,icon,qualityFrame,reinforce,countContainer,count,content,statInfo,reinforceLabel,promoteLabel,synthesisLabel,convertLabel,combinationLabel,button1Label,button2Label,button1,button2,button2Frame,itemReinforceButton,itemPromotionButton,itemSynthesisButton,itemConvertButton,itemCombinationButton,reinforceButton,promotionButton,synthesisButton,grid,itemReinforceFrame,frame";
+		Engine.Content["ArtifactUI.main"] = "panel,grid,defaultSlot,myArtifactFrame,artifactShopFrame,expandLabel,expandAmount,expandButton";
+		Engine.Content["PvPUI.main"] = "dungeon,pvp,tabButton,tabLabel,tabSprite,ticketIcon,ticketIconProgress,ticketCreateTime,ticketObject";
+		Engine.Content["StoreUI.main"] = "panel,grid,tabLabel,tabButton,tabSprite,assetIcon";
 	}
 }

@@ -206,9 +206,7 @@ public class UserData : iWWWResult
         {
             case Server1.eAssetType.DungeonTicket:
             case Server1.eAssetType.PvPTicket:
-                // Upper bound is seven times the max ticket count. For example, with a max of 5
-                // the stored value is clamped to 0..35.
-                userSaveData.asset[(int)assetType] = Util.ToLong(Mathf.Clamp(userSaveData.asset[(int)assetType] + amount, 0, userSaveData.GetMaxTicketCount(assetType) * 7));
+                userSaveData.asset[(int)assetType] = Util.ToLong(Mathf.Clamp(userSaveData.asset[(int)assetType] + amount, 0, userSaveData.GetMaxTicketCount(assetType)));
                 break;
             case Server1.eAssetType.HonorPoint:
                 userSaveData.asset[(int)assetType] = Util.ToLong(Mathf.Clamp(userSaveData.asset[(int)assetType] + amount, 0, 7000));

@@ -361,10 +361,14 @@ namespace UnityEngine
                     switch (Kind(ft))
                     {
                         case 1: v = ""; break;
-                        case 2: v = Elements(f, owner); break;
+                        case 2: v = Elements(f, In(f, owner)); break;
                         case 3: v = Activator.CreateInstance(ft); break;
-                        case 4: v = Child(owner, f.Name); break;
-                        case 5: var ch = Child(owner, f.Name); v = ch.Own(ft) ?? ch.AddComponent(ft); break;
+                        case 4:
+                            var go = Child(In(f, owner), f.Name);
+                            if (Content.TryGetValue(f.DeclaringType.Name + "." + f.Name, out var state) && state == "inactive") go.SetActive(false);
+                            v = go;
+                            break;
+                        case 5: var ch = Child(In(f, owner), f.Name); v = ch.Own(ft) ?? ch.AddComponent(ft); break;
                         case 6: v = Activator.CreateInstance(ft, true); Fill(v, owner); break;
                     }
                     f.SetValue(target, v);
@@ -376,7 +380,8 @@ namespace UnityEngine
         /// <summary>
         /// What the scene and prefab files hold in array fields, by "Class.field": a count ("9"), a count
         /// with an enum field of each element set to its index ("2:buffMenuType"), or the classes that
-        /// the elements carry ("HeroUI,QuestUI"). An array not named here is empty.
+        /// the elements carry ("HeroUI,QuestUI"). An array not named here is empty. A GameObject field may name the
+        /// fields whose objects the file keeps inside it ("grid,tabLabel"), or be "inactive".
         /// </summary>
         public static readonly Dictionary<string, string> Content = new Dictionary<string, string>();
 
@@ -398,6 +403,16 @@ namespace UnityEngine
                 a.SetValue(et == typeof(GameObject) ? ch : (object)c, i);
             }
             return a;
+        }
+
+        /// <summary>Where the scene file keeps a field's object: inside the GameObject field whose Content entry lists it ("Class.main" -> "grid,tabLabel").</summary>
+        static Transform In(FieldInfo f, Transform owner)
+        {
+            string c = f.DeclaringType.Name + ".";
+            foreach (var kv in Content)
+                if (kv.Key.StartsWith(c) && f.DeclaringType.GetField(kv.Key.Substring(c.Length))?.FieldType == typeof(GameObject) && kv.Value.Split(',').Contains(f.Name))
+                    return Child(owner, kv.Key.Substring(c.Length)).transform;
+            return owner;
         }
 
         static GameObject Child(Transform owner, string name) =>

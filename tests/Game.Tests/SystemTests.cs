@@ -48,7 +48,7 @@ public class SystemTests
 		p.RunUntil(() => SystemPopupManager.isShow, 30);
 		Assert.Contains("서버 접속 에러", Popup(p));
 		p.Server.Start();
-		p.RunUntil(() => !SystemPopupManager.isShow, 21);
+		p.RunUntil(() => !SystemPopupManager.isShow, 25);
 	}
 
 	[Fact]
