@@ -21,7 +21,11 @@ public class SystemTests
 	public void NewerMajorVersionHoldsTheGameSceneOnMustUpdate()
 	{
 		using Play p = new Play();
-		ToGameWithServerVersion(p, "1.3.0");
+		p.Server.ServerVersion = "1.3.0";
+		p.RunUntil(() => SystemPopupManager.isShow, 10);
+		Assert.Contains("필수 업데이트 안내", Popup(p));
+		p.Do("key Escape");
+		p.Do("tap StartManager.OnClick_Start");
 		p.Host.Run(20);
 		Assert.Contains("필수 업데이트 안내", Popup(p));
 		Assert.False(GameManager.inited);
