@@ -16,6 +16,7 @@ public class UiTests
 		{
 			p.StartGame();
 			DataManager.Instance.userData.SetClearedStageLevel(10);
+			DataManager.Instance.userData.SetClearedStageLevel(20);
 			DataManager.Instance.ForceSaveData();
 			p.Host.Run(2);
 		}
@@ -24,9 +25,10 @@ public class UiTests
 			p.StartGame();
 			p.RunUntil(() => Toast.Instance.eventLabel.text.Contains("10 스테이지를 클리어 했습니다."), 20);
 			Assert.True(Toast.Instance.eventMessage.activeInHierarchy);
+			p.RunUntil(() => Toast.Instance.eventLabel.text.Contains("20 스테이지를 클리어 했습니다."), 10);
 			p.Do("tap Toast.OnClick_Message");
 			Assert.Equal(eMessageBoxType.ShowUserInfo, MessageBoxManager.Instance.GetCurrentMessageBoxType());
-			p.RunUntil(() => p.Do("show ShowUserInfo").Contains("최고 클리어 스테이지: 10"), 5);
+			p.RunUntil(() => p.Do("show ShowUserInfo").Contains("최고 클리어 스테이지: 20"), 5);
 		}
 		server.Stop();
 	}
@@ -108,6 +110,13 @@ public class UiTests
 	{
 		using Play p = new Play();
 		p.StartGame();
+		HeroUI hero = HeroUI.Instance;
+		p.Do("tap HeroUI.OnClick_OpenDPS");
+		Assert.True(hero.dpsUI.gameObject.activeSelf);
+		Assert.False(hero.main.activeSelf);
+		p.Do("tap MainMenu.OnClick_Hero");
+		Assert.True(hero.main.activeSelf);
+		Assert.False(hero.dpsUI.gameObject.activeSelf);
 		p.Do("tap MainMenu.OnClick_Inventory");
 		Assert.Contains("인벤토리 확장", p.Do("show MainMenu"));
 		p.Do("tap MainMenu.OnClick_Store");
