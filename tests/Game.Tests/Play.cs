@@ -27,7 +27,15 @@ public sealed class Play : IDisposable
 		Host.Boot(Server.Url);
 	}
 
-	public static int FreePort()
+	/// <summary>A server stand-in of its own, for plays that start again as the same player.</summary>
+	public static GameServer NewServer()
+	{
+		GameServer server = new GameServer(FreePort(), Path.Combine(Path.GetTempPath(), "gameserver-" + Guid.NewGuid().ToString("N")));
+		server.Start();
+		return server;
+	}
+
+	static int FreePort()
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Server1;
 using UnityEngine;
 using Xunit;
@@ -7,15 +6,6 @@ using Xunit;
 public class SystemTests
 {
 	static string Popup(Play p) => SystemPopupManager.isShow ? p.Do("show SystemPopup") : "";
-
-	/// <summary>Runs the Start scene, lets the server answer the given version, and taps Start.</summary>
-	static void ToGameWithServerVersion(Play p, string version)
-	{
-		p.Host.Run(5);
-		p.RunUntil(() => SystemPopupManager.Instance.IsFinishCheck(), 10);
-		p.Server.ServerVersion = version;
-		p.Do("tap StartManager.OnClick_Start");
-	}
 
 	[Fact]
 	public void NewerMajorVersionHoldsTheGameSceneOnMustUpdate()
@@ -35,7 +25,10 @@ public class SystemTests
 	public void NewerMinorVersionShowsShallUpdateWhoseOKGoesOn()
 	{
 		using Play p = new Play();
-		ToGameWithServerVersion(p, "1.2.1");
+		p.Host.Run(5);
+		p.RunUntil(() => SystemPopupManager.Instance.IsFinishCheck(), 10);
+		p.Server.ServerVersion = "1.2.1";
+		p.Do("tap StartManager.OnClick_Start");
 		p.RunUntil(() => SystemPopupManager.isShow, 10);
 		Assert.Contains("새 업데이트 버전이 있습니다.", Popup(p));
 		p.Do("tap SystemPopup.OnClick_Button2");
@@ -74,17 +67,10 @@ public class SystemTests
 		Assert.InRange((DateTime.Parse(Util.Now()) - DateTime.Now).TotalSeconds, -3, 3);
 	}
 
-	static GameServer NewServer()
-	{
-		GameServer server = new GameServer(Play.FreePort(), Path.Combine(Path.GetTempPath(), "gameserver-" + Guid.NewGuid().ToString("N")));
-		server.Start();
-		return server;
-	}
-
 	[Fact]
 	public void GameTimeOutpacingTheServerClockBlocksAndQuits()
 	{
-		GameServer server = NewServer();
+		GameServer server = Play.NewServer();
 		using (Play p = new Play("fast", server))
 		{
 			p.StartGame();
@@ -102,7 +88,7 @@ public class SystemTests
 	[Fact]
 	public void ProgressIsSavedEvery30Seconds()
 	{
-		GameServer server = NewServer();
+		GameServer server = Play.NewServer();
 		long gold;
 		using (Play p = new Play("saver", server))
 		{
@@ -122,7 +108,7 @@ public class SystemTests
 	[Fact]
 	public void EscapeAsksToQuitAndConfirmingSavesAndQuits()
 	{
-		GameServer server = NewServer();
+		GameServer server = Play.NewServer();
 		long gold;
 		using (Play p = new Play("quitter", server))
 		{

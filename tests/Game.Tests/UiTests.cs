@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Server1;
 using UnityEngine;
@@ -10,8 +9,7 @@ public class UiTests
 	[Fact]
 	public void OtherPlayersStageClearShowsAsAToastAndATapShowsThatPlayer()
 	{
-		GameServer server = new GameServer(Play.FreePort(), Path.Combine(Path.GetTempPath(), "gameserver-" + Guid.NewGuid().ToString("N")));
-		server.Start();
+		GameServer server = Play.NewServer();
 		using (Play p = new Play("other", server))
 		{
 			p.StartGame();
