@@ -113,7 +113,7 @@ public static class SceneContent
 		Engine.Content["HeroUI.main"] = "panel,grid,rebirthFrame,allHeroFrame,formationFrame";
 		Engine.Content["QuestUI.main"] = "panel,grid,questIcon,questInfo,questTitle,assetAmount,assetLabel,assetButton,button,activeFrame";
 		Engine.Content["InventoryUI.main"] = "characterInventory,amountForAddRuneSlot,titleForAddInventorySlot,amountForAddInventorySlot,expandRuneButton,expandInventoryButton,characterInventoryMenu,itemExtractMenu,newIcon";
-		Engine.Content["DetailItemInfo.window"] = "lockIcon,title,icon,qualityFrame,reinforce,countContainer,count,content,statInfo,reinforceLabel,promoteLabel,synthesisLabel,convertLabel,combinationLabel,button1Label,button2Label,button1,button2,button2Frame,itemReinforceButton,itemPromotionButton,itemSynthesisButton,itemConvertButton,itemCombinationButton,reinforceButton,promotionButton,synthesisButton,grid,itemReinforceFrame,frame";
+		Engine.Content["DetailItemInfo.window"] = "title,reinforce,count,content,statInfo,reinforceLabel,promoteLabel,synthesisLabel,convertLabel,combinationLabel,button1Label,button2Label,grid";
 		Engine.Content["ArtifactUI.main"] = "panel,grid,defaultSlot,myArtifactFrame,artifactShopFrame,expandLabel,expandAmount,expandButton";
 		Engine.Content["PvPUI.main"] = "dungeon,pvp,tabButton,tabLabel,tabSprite,ticketIcon,ticketIconProgress,ticketCreateTime,ticketObject";
 		Engine.Content["StoreUI.main"] = "panel,grid,tabLabel,tabButton,tabSprite,assetIcon";

@@ -120,9 +120,7 @@ public class UiTests
 		p.Do("tap MainMenu.OnClick_Store");
 		string shown = p.Do("show MainMenu");
 		Assert.Contains("tabLabel0: 무료 상점", shown);
-		Assert.DoesNotContain("인벤토리 확장", shown);
-		Assert.DoesNotContain("menuContent0", shown);
-		Assert.DoesNotContain("menuContent1", shown);
+		Assert.All(shown.Split('\n', StringSplitOptions.RemoveEmptyEntries), line => Assert.Matches("^MainMenu/(menuButtonLabel|menuContent5/)", line));
 
 		GameManager.Instance.StartDungeon(DataManager.Instance.userData.dungeonData.GetDungeonList()[0], 1);
 		p.RunUntil(() => GameManager.Instance.GetCurrentGameType() == eGameType.Dungeon && !MainMenu.Instance.menuButton[0].isEnabled, 5);
