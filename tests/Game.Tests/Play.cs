@@ -27,6 +27,14 @@ public sealed class Play : IDisposable
 		Host.Boot(Server.Url);
 	}
 
+	/// <summary>A server stand-in of its own, for plays that start again as the same player.</summary>
+	public static GameServer NewServer()
+	{
+		GameServer server = new GameServer(FreePort(), Path.Combine(Path.GetTempPath(), "gameserver-" + Guid.NewGuid().ToString("N")));
+		server.Start();
+		return server;
+	}
+
 	static int FreePort()
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
