@@ -12,7 +12,7 @@ public class HeroTests
 		p.StartGame();
 		p.Do("tap MainMenu.OnClick_Hero");
 		UserCharacterInfo hero = p.Get<HeroItem>(0).hero;
-		p.Do("tap HeroItem#0.OnClick_Item");
+		// The first row is selected already, so one tap opens its info.
 		p.Do("tap HeroItem#0.OnClick_Item");
 		Assert.True(p.Get<HeroUI>().heroInfoUI.gameObject.activeInHierarchy);
 		p.Host.Run(0.5f);
