@@ -141,16 +141,14 @@ public class AssetUI : SingletonMono_Destroyable<AssetUI>, iMessageBox
 
     public void UpdateAsset(ItemInfo updateItem, long prevAmount, long updateAmount)
     {
-        // Unlike the currency overload, at performance 0 item counters are not updated at all.
-        if(GameOption.GetOptionValue(eOptionType.GamePerformance) == 0)
-        {
-            return;
-        }
         AssetItem item = this.GetAssetItem(updateItem);
         if (item == null)
             return;
 
-        AssetUpdateEffectManager.Instance.Show(item.transform.position, updateItem, updateAmount, 0f);
+        if (GameOption.GetOptionValue(eOptionType.GamePerformance) > 0)
+        {
+            AssetUpdateEffectManager.Instance.Show(item.transform.position, updateItem, updateAmount, 0f);
+        }
         item.UpdateAssetAmount(prevAmount);
     }
 

@@ -99,7 +99,7 @@ public class MailBox : MonoBehaviour, iWWWResult
     public void OnClick_GetAll()
     {
         SoundManager.PlayButtonClick();
-        // Only refreshes the button and label state here; no mail is claimed.
+        foreach (MailBoxItem row in grid.GetComponentsInChildren<MailBoxItem>()) row.OnClick_Get();
         UpdateInfo();
     }
     

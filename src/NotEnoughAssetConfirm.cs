@@ -74,7 +74,7 @@ public class NotEnoughAssetConfirm : MonoBehaviour, iMessageBox {
 	}
 	void GoToStore (){
 		SingletonMono_Destroyable<MainMenu>.Instance.ShowMenu(eMainManu.Store, false);
-		// Only Jewel, Gold and Silver pick a tab, 4, 3 and 2; other assets open the store on its
+		// Only Jewel, Gold and Silver pick a tab, 4, 3 and 1; other assets open the store on its
 		// current tab.
 		switch (asset) {
 		case eAssetType.Jewel:
@@ -84,7 +84,7 @@ public class NotEnoughAssetConfirm : MonoBehaviour, iMessageBox {
 			SingletonMono_Destroyable<StoreUI>.Instance.ShowTab(3);
 			break;
 		case eAssetType.Silver:
-			SingletonMono_Destroyable<StoreUI>.Instance.ShowTab(2);
+			SingletonMono_Destroyable<StoreUI>.Instance.ShowTab(1);
 			break;
 		}
 	}
