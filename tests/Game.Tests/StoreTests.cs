@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using Server1;
 using UnityEngine;
@@ -16,6 +17,119 @@ public class StoreTests
 		p.Host.Run(0.5f);
 		for (int n = 0; ; n++)
 			if (p.Get<StoreItem>(n).title.text.Contains(title)) return "StoreItem#" + n;
+	}
+
+	/// <summary>"Class#n" of the first active T that matches.</summary>
+	static string Nth<T>(Play p, Func<T, bool> match) where T : Component
+	{
+		for (int n = 0; ; n++)
+			if (match(p.Get<T>(n))) return typeof(T).Name + "#" + n;
+	}
+
+	static ItemInfo Item(eItemID id, eItemQuality quality)
+	{
+		ItemInfo item = Singleton<ItemData>.Instance.GetItem(id);
+		item.itemQuality = quality;
+		return item;
+	}
+
+	[Fact]
+	public void MaterialShopSellsForJewelsUnlessShortOrFull()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		DataManager.Instance.UpdateAsset(eAssetType.Jewel, 600);
+		long jewel = User.GetAssetAmount(eAssetType.Jewel);
+		ItemInfo blessing = Item(eItemID.BlessingJewel, eItemQuality.C);
+		int count = InventoryManager.Instance.GetItemCount(blessing);
+		p.Do("tap MainMenu.OnClick_Inventory");
+		p.Do("tap InventoryUI.OnClick_MaterialStore");
+		p.Host.Run(0.5f);
+		p.Do("tap ItemShopItem#0.OnClick_Purchase");
+		Assert.Equal(jewel - 500, User.GetAssetAmount(eAssetType.Jewel));
+		Assert.Equal(count + 10, InventoryManager.Instance.GetItemCount(blessing));
+		Assert.Equal("아이템을 구매했습니다.", p.Get<Toast>().centerLabel.text);
+
+		p.Do("tap ItemShopItem#0.OnClick_Purchase");
+		Assert.Equal(eMessageBoxType.NotEnoughAssetConfirm, Box);
+		Assert.Equal(count + 10, InventoryManager.Instance.GetItemCount(blessing));
+
+		DataManager.Instance.UpdateAsset(eAssetType.Jewel, 1000);
+		while (!InventoryManager.Instance.IsFullInventory())
+			InventoryManager.Instance.AddItem(Singleton<ItemData>.Instance.GetRandomWeapon(eItemQuality.B));
+		p.Do("tap ItemShopItem#0.OnClick_Purchase");
+		Assert.StartsWith("인벤토리가 가득 찼습니다.", p.Get<Toast>().centerLabel.text);
+		Assert.Equal(jewel + 500, User.GetAssetAmount(eAssetType.Jewel));
+		Assert.Equal(count + 10, InventoryManager.Instance.GetItemCount(blessing));
+	}
+
+	[Fact]
+	public void ArtifactIsBoughtPlacedLevelledRemovedAndSlotsAdded()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		GameOption.SetOptionValue(eOptionType.GamePerformance, 0);
+		ItemInfo egg = Item(eItemID.StrangeEgg, eItemQuality.B);
+		InventoryManager.Instance.AddItem(egg, 100);
+		UserArtifactData artifacts = User.userArtifactData;
+		p.Do("tap MainMenu.OnClick_Artifact");
+		p.Do("tap ArtifactUI.OnClick_ArtifactShop");
+		p.Host.Run(0.5f);
+		p.Do("tap ArtifactShopItem#0.OnClick_Purchase");
+		Assert.Equal(90, InventoryManager.Instance.GetItemCount(egg));
+		p.Host.Run(1);
+		Assert.Equal("90", ((AssetItem)GameHost.Find(Nth<AssetItem>(p, a => a.GetItem()?.itemID == eItemID.StrangeEgg))).amount.text);
+		Assert.True(artifacts.artifactList[0].purchased);
+		Assert.Equal("유물 아이템을 구매했습니다.", p.Get<Toast>().centerLabel.text);
+		SingletonMono_Destroyable<MessageBoxManager>.Instance.CloseMessageBox();
+		p.Host.Run(0.1f);
+
+		p.Do("tap ArtifactUI.OnClick_ShowMyArtifactList");
+		p.Host.Run(0.5f);
+		p.Do("tap MyArtifactItem#0.OnClick_Allocate");
+		Assert.Equal(0.03f, artifacts.GetAbilityValue(eArtifactAbilityType.HPRecoveryWhenStageClear), 5);
+		string slot = Nth<ArtifactItem>(p, a => !a.IsEmpty());
+		p.Do("tap " + slot + ".OnClick_Button");
+		Assert.Equal(80, InventoryManager.Instance.GetItemCount(egg));
+		Assert.Equal(0.04f, artifacts.GetAbilityValue(eArtifactAbilityType.HPRecoveryWhenStageClear), 5);
+		p.Do("tap " + slot + ".OnClick_Empty");
+		Assert.Equal(0f, artifacts.GetAbilityValue(eArtifactAbilityType.HPRecoveryWhenStageClear));
+
+		DataManager.Instance.UpdateAsset(eAssetType.Jewel, 5000);
+		long jewel = User.GetAssetAmount(eAssetType.Jewel);
+		long price = User.GetAmountForExpandArtifactSlot();
+		p.Do("tap ArtifactUI.OnClick_AddSlot");
+		p.Do("tap NeedAssetQuestion.OnClick_Purchase");
+		Assert.Equal(1, User.GetExpandedArtifactRowCount());
+		Assert.Equal(jewel - price, User.GetAssetAmount(eAssetType.Jewel));
+	}
+
+	[Fact]
+	public void ArtifactShortOfMaterialOrSlotsIsRefused()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		UserArtifactData artifacts = User.userArtifactData;
+		p.Do("tap MainMenu.OnClick_Artifact");
+		p.Do("tap ArtifactUI.OnClick_ArtifactShop");
+		p.Host.Run(0.5f);
+		p.Do("tap ArtifactShopItem#0.OnClick_Purchase");
+		Assert.Equal(eMessageBoxType.NotEnoughItemConfirm, Box);
+		Assert.False(artifacts.artifactList[0].purchased);
+		SingletonMono_Destroyable<MessageBoxManager>.Instance.CloseMessageBox();
+		SingletonMono_Destroyable<MessageBoxManager>.Instance.CloseMessageBox();
+		p.Host.Run(0.1f);
+
+		for (int i = 0; i < 3; i++) artifacts.artifactList[i].DoPurchase();
+		for (int i = 0; i < 3; i++)
+		{
+			p.Do("tap ArtifactUI.OnClick_ShowMyArtifactList");
+			p.Host.Run(0.5f);
+			p.Do("tap MyArtifactItem#0.OnClick_Allocate");
+			p.Host.Run(0.1f);
+		}
+		Assert.Equal(2, artifacts.GetAllocatedArtifactList().Count);
+		Assert.Equal("선택한 유물을 배치할 빈 슬롯이 없습니다.", p.Get<Toast>().centerLabel.text);
 	}
 
 	[Fact]
