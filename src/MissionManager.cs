@@ -70,7 +70,7 @@ public class MissionManager : SingletonMono_Destroyable<MissionManager>
             return;
 
         eMissionID missionID = info.GetMissionID();
-        if ((int)missionID != guideMissionID)
+        if ((int)missionID != guideMissionID && GameManager.inited)
         {
             guideMissionID = (int)missionID;
             ShowGuide(missionID, false);
