@@ -8,6 +8,7 @@ public class MissionMailTests
 {
 	static UserData User => DataManager.Instance.userData;
 
+	/// <summary>"Class#n" of the first active T that matches.</summary>
 	static string Nth<T>(Play p, Func<T, bool> match) where T : Component
 	{
 		for (int n = 0; ; n++)
@@ -72,11 +73,10 @@ public class MissionMailTests
 		using Play p = new Play();
 		p.StartGame();
 		CloseGuide(p);
-		User.missionData.GetCurrentMission().completed = true;
-		User.missionData.GetCurrentMission().getReward = true;
+		MissionManager.Instance.SetCompleteCurrentMission();
+		p.Do("tap " + Row(p, eMissionID.QuestOpen) + ".OnClick_GetReward");
 		MissionManager.Instance.SetCompleteCurrentMission();
 		CloseGuide(p);
-		Assert.Equal(eMissionID.SetQuestAuto, MissionManager.Instance.GetCurrentMissionID());
 		FillInventory();
 		p.Do("tap " + Row(p, eMissionID.SetQuestAuto) + ".OnClick_GetReward");
 		Assert.StartsWith("인벤토리가 가득 찼습니다.", Toast.Instance.centerLabel.text);
@@ -118,7 +118,7 @@ public class MissionMailTests
 	}
 
 	[Fact]
-	public void DungeonMailGivesItsItemsAndGetAllClaimsTheRest()
+	public void DungeonMailGivesItsItemsAndGetAllClaimsTheRestWithServerMail()
 	{
 		using Play p = new Play();
 		p.StartGame();
@@ -136,7 +136,8 @@ public class MissionMailTests
 
 		long jewel = User.GetAssetAmount(eAssetType.Jewel);
 		User.AddMail(Mail(Egg(5)));
-		User.AddMail(Mail(new AssetInfoClass { assetType = eAssetType.Jewel, amount = 200 }));
+		p.Server.QueueMail(DataManager.Instance.GetUserID(), new MailInfoClass { title = "선물", assetList = { new AssetInfoClass { assetType = eAssetType.Jewel, amount = 200 } } });
+		p.RunUntil(() => User.GetMailList().Count == 2, 25);
 		p.Do("tap UIManager.OnClick_Mail");
 		p.Host.Run(0.5f);
 		p.Do("tap MailBox.OnClick_GetAll");

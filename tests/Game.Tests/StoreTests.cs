@@ -161,20 +161,40 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void JewelRandomBoxSendsItsItemByMail()
+	public void PaidItemsGiveTheirGoods()
 	{
 		using Play p = new Play();
 		p.StartGame();
+		DataManager.Instance.UpdateAsset(eAssetType.Gold, 10000);
 		DataManager.Instance.UpdateAsset(eAssetType.Jewel, 2000);
-		long jewel = User.GetAssetAmount(eAssetType.Jewel);
+		DataManager.Instance.UpdateAsset(eAssetType.HonorPoint, 300);
 		int mails = User.GetMailList().Count;
+		int maxTickets = (int)User.userSaveData.maxDungeonTicketCount;
 		p.Do("tap MainMenu.OnClick_Store");
+		p.Do("tap " + Row(p, 2, "스테이지 점프") + ".OnClick_Purchase");
+		p.Do("tap PurchaseConfirm.OnClick_Purchase");
+		Assert.True(User.GetCurrentStageLevel() > 100);
+		Assert.Equal(0, User.GetAssetAmount(eAssetType.Gold));
+
+		p.Do("tap " + Row(p, 3, "던전 티켓") + ".OnClick_Purchase");
+		p.Do("tap PurchaseConfirm.OnClick_Purchase");
+		Assert.Equal(maxTickets + 1, (int)User.userSaveData.maxDungeonTicketCount);
+		p.Do("tap " + Row(p, 3, "축복의 보석") + ".OnClick_Purchase");
+		p.Do("tap PurchaseConfirm.OnClick_Purchase");
+		Assert.Equal(0, User.GetAssetAmount(eAssetType.HonorPoint));
+		Assert.Equal(mails + 1, User.GetMailList().Count);
+		Assert.Contains("메일로 발송했습니다", p.Get<Toast>().normalLabel.text);
+
+		p.Do("tap " + Row(p, 4, "2배속") + ".OnClick_Purchase");
+		p.Do("tap PurchaseConfirm.OnClick_Purchase");
+		Assert.True(User.userSaveData.IsRemainSpeedTime());
+		long jewel = User.GetAssetAmount(eAssetType.Jewel);
 		p.Do("tap " + Row(p, 4, "룬 A~S") + ".OnClick_Purchase");
 		p.Do("tap PurchaseConfirm.OnClick_Purchase");
 		p.Host.Run(1);
 		Assert.True(jewel > User.GetAssetAmount(eAssetType.Jewel));
 		p.Do("tap RandomBoxOpen.OnClick_Get");
-		Assert.Equal(mails + 1, User.GetMailList().Count);
+		Assert.Equal(mails + 2, User.GetMailList().Count);
 	}
 
 	[Fact]
