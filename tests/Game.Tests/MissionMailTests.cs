@@ -17,11 +17,6 @@ public class MissionMailTests
 
 	static string Row(Play p, eMissionID id) => Nth<MissionItem>(p, m => m.GetMissionInfo().GetMissionID() == id);
 
-	static void CloseGuide(Play p)
-	{
-		for (int i = 0; i < 30 && GuideManager.Instance.IsShow(); i++) p.Do("tap GuideManager.OnClick_Guide");
-	}
-
 	static void FillInventory()
 	{
 		while (!InventoryManager.Instance.IsFullInventory())
@@ -43,11 +38,11 @@ public class MissionMailTests
 	public void FirstMissionIsGuidedDoneAndRewardedThenTheNextFollows()
 	{
 		using Play p = new Play();
-		p.StartGame();
+		p.StartGame(closeGuide: false);
 		Assert.Equal(eMissionID.QuestOpen, MissionManager.Instance.GetCurrentMissionID());
 		Assert.Contains("게임에 접속한걸 환영해", GuideManager.Instance.text.text);
 		Assert.Contains("[진행중]", p.Do("show " + Row(p, eMissionID.QuestOpen)));
-		CloseGuide(p);
+		p.CloseGuide();
 
 		DataManager.Instance.UpdateAsset(eAssetType.Silver, 100000);
 		p.Do("tap MainMenu.OnClick_Quest");
@@ -55,7 +50,7 @@ public class MissionMailTests
 		p.Do("tap QuestItem#0.OnClick_LevelUp1");
 		Assert.False(SelectArrow.Instance.arrow.activeSelf);
 		Assert.Contains("첫 [E17643FF]초보자 미션[-]을 완료했네", GuideManager.Instance.text.text);
-		CloseGuide(p);
+		p.CloseGuide();
 		string row = Row(p, eMissionID.QuestOpen);
 		Assert.True(((MissionItem)GameHost.Find(row)).buttonGet.isEnabled);
 
@@ -72,11 +67,11 @@ public class MissionMailTests
 	{
 		using Play p = new Play();
 		p.StartGame();
-		CloseGuide(p);
+		p.CloseGuide();
 		MissionManager.Instance.SetCompleteCurrentMission();
 		p.Do("tap " + Row(p, eMissionID.QuestOpen) + ".OnClick_GetReward");
 		MissionManager.Instance.SetCompleteCurrentMission();
-		CloseGuide(p);
+		p.CloseGuide();
 		FillInventory();
 		p.Do("tap " + Row(p, eMissionID.SetQuestAuto) + ".OnClick_GetReward");
 		Assert.StartsWith("인벤토리가 가득 찼습니다.", Toast.Instance.centerLabel.text);
@@ -89,7 +84,7 @@ public class MissionMailTests
 	{
 		using Play p = new Play();
 		p.StartGame();
-		CloseGuide(p);
+		p.CloseGuide();
 		ArchivementInfo clears = User.archivementData.list[(int)eArchivementID.ClearStage];
 		p.RunUntil(() => clears.GetCurrentCount() > 0, 40);
 		Assert.NotNull(AlramManager.Instance);
@@ -122,7 +117,7 @@ public class MissionMailTests
 	{
 		using Play p = new Play();
 		p.StartGame();
-		CloseGuide(p);
+		p.CloseGuide();
 		int eggs = InventoryManager.Instance.GetItemCount(EggInfo());
 		User.AddMail(Mail(Egg(10)));
 		p.Do("tap UIManager.OnClick_Mail");
@@ -152,7 +147,7 @@ public class MissionMailTests
 	{
 		using Play p = new Play();
 		p.StartGame();
-		CloseGuide(p);
+		p.CloseGuide();
 		FillInventory();
 		User.AddMail(Mail(Egg(10)));
 		p.Do("tap UIManager.OnClick_Mail");

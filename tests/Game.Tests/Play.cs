@@ -44,13 +44,22 @@ public sealed class Play : IDisposable
 		return port;
 	}
 
-	/// <summary>Start scene, the touch, Bridge, and the Game scene until its start-up has finished.</summary>
-	public void StartGame()
+	/// <summary>
+	/// Start scene, the touch, Bridge, and the Game scene until its start-up has finished; then, as a
+	/// player does, taps through the beginner guide that pauses the game.
+	/// </summary>
+	public void StartGame(bool closeGuide = true)
 	{
 		Host.Run(5);
 		Do("tap StartManager.OnClick_Start");
 		RunUntil(() => GameManager.inited, 60);
 		Host.Run(1);
+		if (closeGuide) CloseGuide();
+	}
+
+	public void CloseGuide()
+	{
+		for (int i = 0; i < 30 && GuideManager.Instance.IsShow(); i++) Do("tap GuideManager.OnClick_Guide");
 	}
 
 	/// <summary>The app started again on the same device, against the same server.</summary>

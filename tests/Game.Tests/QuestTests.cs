@@ -12,11 +12,6 @@ public class QuestTests
 		p.Host.Run(0.5f);
 	}
 
-	static void SkipGuide(Play p)
-	{
-		for (int i = 0; i < 10 && GuideManager.Instance.IsShow(); i++) p.Do("tap GuideManager.OnClick_Guide");
-	}
-
 	[Fact]
 	public void OpenLevelUpAndCollect()
 	{
@@ -27,7 +22,7 @@ public class QuestTests
 		DataManager.Instance.UpdateAsset(eAssetType.Silver, 1000);
 		long price = quest.GetQuestOpenAmount();
 		p.Do("tap QuestItem#0.OnClick_LevelUp1");
-		SkipGuide(p);
+		p.CloseGuide();
 		Assert.True(quest.isOpen);
 		Assert.Equal(1000 - price, Silver);
 
@@ -51,10 +46,10 @@ public class QuestTests
 		QuestInfo quest = p.Get<QuestItem>(0).GetQuestInfo();
 		DataManager.Instance.UpdateAsset(eAssetType.Silver, 1000);
 		p.Do("tap QuestItem#0.OnClick_LevelUp1");
-		SkipGuide(p);
+		p.CloseGuide();
 		long silver = Silver - quest.GetAutoQuestSilverAmount();
 		p.Do("tap QuestUI.OnClick_AutoQuestGold");
-		SkipGuide(p);
+		p.CloseGuide();
 		Assert.True(quest.isAuto);
 		Assert.Equal(silver, Silver);
 		p.Host.Run(2.5f);
@@ -77,7 +72,7 @@ public class QuestTests
 
 		DataManager.Instance.UpdateAsset(eAssetType.Silver, quest.GetQuestOpenAmount());
 		p.Do("tap QuestItem#0.OnClick_LevelUp1");
-		SkipGuide(p);
+		p.CloseGuide();
 		p.Do("tap QuestItem#0.OnClick_GetReward");
 		Assert.Equal(0, Silver);
 	}
