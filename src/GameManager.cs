@@ -730,6 +730,7 @@ public class GameManager : SingletonMono_Destroyable<GameManager>, iFadeInOut, i
         SingletonMono_Destroyable<BulletManager>.Instance.DestroyAll();
         SingletonMono_Destroyable<CombatTextManager>.Instance.DestroyAll();
 
+        rewardItemlist.Clear();
         if (battleResult == eBattleResult.Win)
         {
             // 업적
@@ -737,7 +738,6 @@ public class GameManager : SingletonMono_Destroyable<GameManager>, iFadeInOut, i
             // 클리어 레벨
             dungeon.IncreaseClearLevel();
             // 아이템 보상
-            rewardItemlist.Clear();
 
             // B
             ItemInfo item = dungeon.GetDropItem(eItemQuality.B);
@@ -782,8 +782,7 @@ public class GameManager : SingletonMono_Destroyable<GameManager>, iFadeInOut, i
             }
         }
 
-        // Shown for both win and loss; on a loss the list still holds the previous win's rewards,
-        // since it is cleared only on a win.
+        // Shown for both win and loss; on a loss the list is empty.
         SingletonMono_Destroyable<UIManager>.Instance.dungeonInfoUI.Show(battleResult, rewardItemlist);
     }
 

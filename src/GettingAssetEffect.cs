@@ -113,8 +113,7 @@ public class GettingAssetEffect : MonoBehaviour
 
         Vector3 destPos = Vector3.zero;
         AssetItem assetItem = AssetUI.Instance.GetAssetItem(assetType);
-        // With no counter for this type, nothing flies and the amount is never added; the object
-        // still returns to the pool.
+        // With no counter for this type, nothing flies; the amount is still added.
         if (assetItem != null)
         {
             destPos = transform.InverseTransformPoint(assetItem.GetIconPos());
@@ -133,15 +132,12 @@ public class GettingAssetEffect : MonoBehaviour
 
             yield return new WaitForSeconds(0.7f);
 
-            // The amount is added after the 0.7 s flight, so the counter changes as the sprites
-            // arrive.
-            Singleton<DataManager>.Instance.UpdateAsset(assetType, amount);
-
             for (int i = 0; i < objectCount; ++i)
             {
                 goldList[i].SetActive(false);
             }
         }
+        Singleton<DataManager>.Instance.UpdateAsset(assetType, amount);
 
         PoolingManager.Instance.ReturnInPooling(poi);        
     }

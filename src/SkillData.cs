@@ -835,10 +835,8 @@ public class SkillData : SkillDataClass
 			baseDamageFactor = 1.0f;
 			targetCount = 3;
 			skillEffectType = eSkillEffectType.InvincibleMagic;
-			// Here the effect value 8 is passed as the shield value. durationTime is not set in
-			// this case, so it keeps whatever an earlier setup left (0 on a fresh instance) plus
-			// the per-level growth in GetDurationTime.
 			skillEffectValue = 8.0f;
+			durationTime = this.skillEffectValue;
 			buffType = eBuffType.Buff;
 			targetType = eTargetType.Ally;
 			
@@ -1029,7 +1027,7 @@ public class SkillData : SkillDataClass
 					bi.finishTime = GetDurationTime();
 					bi.damageType = this.damageType;
 					bi.skillEffectType = this.skillEffectType;
-					bi.skillEffectValue = this.skillEffectValue;
+					bi.skillEffectValue = GetSkillEffectValue();
 					bi.skillType = skillType;
 					BulletManager.Instance.CreateBullet(bi);
 				}
@@ -1526,9 +1524,7 @@ public class SkillData : SkillDataClass
 			bi.finishTime = skillEffectValue;
 			if (caster != null)
 			{
-				// Uses the base targetCount (3), not GetTargetCount, so the TargetCountIncrease
-				// entry never widens who is buffed.
-				List<Unit> targetUnitList = UnitManager.Instance.GetSortyMinHPSameTeamUnitList(caster.GetTeam(),targetCount);
+				List<Unit> targetUnitList = UnitManager.Instance.GetSortyMinHPSameTeamUnitList(caster.GetTeam(),GetTargetCount());
 				for (int i = 0; i < targetUnitList.Count; ++i)
 				{
 					Unit target = targetUnitList[i];
@@ -2124,8 +2120,7 @@ public class SkillData : SkillDataClass
 			costFactor = 1.0f;
 			baseDamageFactor = 1.0f;
 			targetCount = 3;
-			// Each arrow deals 1/3 of the skill damage. A TargetCountIncrease entry exists, but
-			// the loop uses the base targetCount of 3.
+			// Each arrow deals 1/3 of the skill damage.
 			damagePerTarget = 1.0f/targetCount;
 			affectRangeDamageFactor = 0.0f;
 			affectRange = 0.0f;
@@ -2157,7 +2152,7 @@ public class SkillData : SkillDataClass
 			bi.showTrail = true;
 			if (caster != null)
 			{
-				List<Unit> targetList = UnitManager.Instance.GetNearestEnemy(caster,targetCount);
+				List<Unit> targetList = UnitManager.Instance.GetNearestEnemy(caster,GetTargetCount());
 				for (int i = 0; i < targetList.Count; ++i)
 				{
 					bi.initPos = caster.GetFirePos(eUnitState.ATTACK);

@@ -845,9 +845,7 @@ public class Unit : MonoBehaviour
                 attacker.SetDamage(attacker, eDamageType.Heal, num, eSkillEffectType.None, 0f);
                 if (attacker.IsHero() && attacker.IsAlly())
                 {
-                    // The DPS log records the damage passed in, not the amount of HP actually
-                    // taken.
-                    SingletonMono_Destroyable<DPSManager>.Instance.AddDamage(SingletonMono_Destroyable<GameManager>.Instance.GetCurrentGameType(), attacker.characterInfo, damageType, damage);
+                    SingletonMono_Destroyable<DPSManager>.Instance.AddDamage(SingletonMono_Destroyable<GameManager>.Instance.GetCurrentGameType(), attacker.characterInfo, damageType, num);
                 }
                 SetDamagedEffect(eColor.Red);
                 hpBar.UpdateHPBar();
@@ -881,8 +879,7 @@ public class Unit : MonoBehaviour
                 if (SingletonMono_Destroyable<GameManager>.Instance.GetCurrentGameType() == eGameType.Normal && attacker.GetTeam() == eUnitTeam.Ally)
                 {
                     float value = 0f;
-                    // The bonus is picked by the job of the unit being hit, not the attacker.
-                    switch (Util.GetUnitJob(unitID))
+                    switch (Util.GetUnitJob(attacker.unitID))
                     {
                         case eUnitJob.Assassin:
                         case eUnitJob.WarriorDelaer:
@@ -940,9 +937,8 @@ public class Unit : MonoBehaviour
                 {
                     combatTextType = eCombatTextType.CriticalDamage;
                     float statFloatValue = attacker.GetStatFloatValue(eStatType.CriticalDamage);
-                    // CriticalDamage is a multiplier taken as a fraction, so a stored 150 gives a
-                    // multiplier of 1.5.
-                    damage = Util.ToLong((float)damage * statFloatValue);
+                    // CriticalDamage is a bonus on a 200% base.
+                    damage = Util.ToLong((float)damage * (2f + statFloatValue));
                 }
                 if (damage < 1L)
                 {
@@ -972,7 +968,6 @@ public class Unit : MonoBehaviour
                 {
                     return;
                 }
-                curHP = Util.ToLong(Mathf.Clamp((float)(curHP - damage), 0f, (float)GetMaxHP()));
                 // The reflected part goes back to the attacker as magic damage, so a reflect can
                 // never bounce a second reflect back.
                 if (damageType == eDamageType.PhysicsDamage)
@@ -981,8 +976,6 @@ public class Unit : MonoBehaviour
                     if (effectValue5 > 0f)
                     {
                         attacker.SetDamage(this, eDamageType.MagicDamage, Util.ToLong((float)damage * effectValue5), eSkillEffectType.None, 0f);
-                        // The reflected share is taken off the amount logged and shown, but HP
-                        // above was already reduced by the full hit.
                         damage = Util.ToLong((float)damage - (float)damage * effectValue5);
                         if (damage == 0L)
                         {
@@ -990,6 +983,7 @@ public class Unit : MonoBehaviour
                         }
                     }
                 }
+                curHP = Util.ToLong(Mathf.Clamp((float)(curHP - damage), 0f, (float)GetMaxHP()));
                 // RageOfBlood also heals the attacker for 10% of the physical damage dealt.
                 if (damageType == eDamageType.PhysicsDamage && effectValue3 > 0f)
                 {

@@ -221,8 +221,7 @@ public class UserData : iWWWResult
 
     public long GetAssetAmount(Server1.eAssetType assetType)
     {
-        // The stored value is halved on read. For example, a stored 10 is returned as 5.
-        return (long)userSaveData.asset[(int)assetType] / 2;
+        return (long)userSaveData.asset[(int)assetType];
     }
 
     public int GetExpandedArtifactRowCount()
