@@ -1,0 +1,110 @@
+using System.Reflection;
+using Server1;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+	static long Stored(eAssetType type) => DataManager.Instance.userData.userSaveData.asset[(int)type];
+
+	[Fact]
+	public void WonStagesGiveGoldSilverAndDropsAndMoveTheStageOn()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		Random.InitState(5);
+		int emptySlots = InventoryManager.Instance.GetEmptySlotCount();
+		p.RunUntil(() => p.Do("show GameManager").Contains("stage: STAGE 4"), 40);
+		// Stage 1 replays the starting level (log3 1 + 2), stages 2 and 3 are first clears (3s + 2).
+		Assert.Equal(2 + 8 + 11, DataManager.Instance.userData.GetAssetAmount(eAssetType.Gold));
+		long silver = DataManager.Instance.userData.GetAssetAmount(eAssetType.Silver);
+		Assert.True(silver > 0);
+		Assert.Equal(Stored(eAssetType.Silver), silver);
+		p.RunUntil(() => p.Do("show AssetUI").Contains("amount: " + Stored(eAssetType.Silver) + "\n"), 5);
+		Assert.Contains("defaultAsset1/amount: 21", p.Do("show AssetUI"));
+		Assert.True(InventoryManager.Instance.GetEmptySlotCount() < emptySlots);
+	}
+
+	[Fact]
+	public void LostStageGoesBackFourStages()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		GameManager.Instance.SetCurrentStage(60);
+		GameManager.Instance.StartStage(true);
+		p.RunUntil(() => GameManager.Instance.GetCurrentStage() == 56, 40);
+		Assert.Contains("stage: STAGE 56", p.Do("show GameManager"));
+	}
+
+	[Fact]
+	public void TappingAHeroOnTheFieldSelectsIt()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		HeroUI heroUI = p.Get<HeroUI>();
+		Unit other = null;
+		foreach (Unit unit in UnitManager.Instance.GetAllyList())
+			if (unit.characterInfo != heroUI.GetSelectedHero()) other = unit;
+		Engine.Click(Camera.main.WorldToScreenPoint(other.GetHitPos()));
+		p.Host.Run(GameHost.Step);
+		Assert.Equal(other.characterInfo, heroUI.GetSelectedHero());
+	}
+
+	[Fact]
+	public void SkillTapCastsAndLongPressSwitchesAutoCast()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		FieldInfo field = typeof(HeroSkillItem).GetField("skill", BindingFlags.NonPublic | BindingFlags.Instance);
+		int n = 0;
+		for (int i = 1; i < 3; i++)
+			if (((SkillData)field.GetValue(p.Get<HeroSkillItem>(i))).GetRemainTime() < ((SkillData)field.GetValue(p.Get<HeroSkillItem>(n))).GetRemainTime()) n = i;
+		SkillData skill = (SkillData)field.GetValue(p.Get<HeroSkillItem>(n));
+		string item = "tap HeroSkillItem#" + n;
+		Assert.True(skill.IsAuto());
+
+		p.Do(item + ".OnPress");
+		p.Host.Run(0.6f);
+		Assert.Contains("스킬 자동 시전이 비활성화 되었습니다.", p.Do("show Toast"));
+		Assert.False(skill.IsAuto());
+		p.Do(item + ".OnRelease");
+
+		p.RunUntil(() => skill.IsReady(), 30);
+		p.Host.Run(1);
+		Assert.True(skill.IsReady());
+		p.Do(item + ".OnPress");
+		p.Do(item + ".OnRelease");
+		p.RunUntil(() => !skill.IsReady(), 3);
+
+		p.Do(item + ".OnPress");
+		p.Host.Run(0.6f);
+		Assert.Contains("스킬 자동 시전이 활성화 되었습니다.", p.Do("show Toast"));
+		Assert.True(skill.IsAuto());
+	}
+
+	[Fact]
+	public void PauseItemPausesAndSpeedItemShowsOnlyWithBoughtTime()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		BuffManager buffs = p.Get<BuffManager>();
+		BuffItem pause = buffs.buffItem[0], speed = buffs.buffItem[1];
+		Assert.False(speed.gameObject.activeSelf);
+
+		p.Do("tap BuffItem#0.OnClick_Item");
+		Assert.True(UIManager.Instance.IsPause());
+		Assert.Contains("게임이 일시 정지 되었습니다.", p.Do("show Toast"));
+		p.Do("tap BuffItem#0.OnClick_Item");
+		Assert.False(UIManager.Instance.IsPause());
+		Assert.Contains("게임 일시 정지가 해제 되었습니다.", p.Do("show Toast"));
+
+		buffs.AddBuff(eBuffMenuType.Speed, 1200);
+		Assert.True(speed.gameObject.activeSelf);
+		p.Do("tap BuffItem#1.OnClick_Item");
+		Assert.Equal(1.5f, GameManager.Instance.GetGameSpeed());
+		Assert.Contains("게임 속도 2배속이 비활성화 되었습니다.", p.Do("show Toast"));
+		p.Do("tap BuffItem#1.OnClick_Item");
+		Assert.Equal(2.5f, GameManager.Instance.GetGameSpeed());
+		Assert.Contains("게임 속도 2배속이 활성화 되었습니다.", p.Do("show Toast"));
+	}
+}
