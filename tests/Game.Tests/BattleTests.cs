@@ -108,3 +108,59 @@ public class BattleTests
 		Assert.Contains("게임 속도 2배속이 활성화 되었습니다.", p.Do("show Toast"));
 	}
 }
+
+public class BattleRuleTests
+{
+	static BulletInfo Effect(eSkillEffectType type, float value) => new BulletInfo { skillEffectType = type, skillEffectValue = value };
+
+	[Fact]
+	public void CriticalHitsDoubleReflectLowersTheHPLossAndHPStealIsLoggedAsTaken()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		Unit defender = UnitManager.Instance.GetAllyList()[0], attacker = UnitManager.Instance.GetAllyList()[1];
+		defender.characterInfo.DoLevelUp(30);
+		Assert.True(defender.GetCurHP() > 200);
+		attacker.AddBullet(Effect(eSkillEffectType.RageOfBlood, 10f));
+		long hit = defender.GetStatLongValue(eStatType.Defence) + 50, plain = 50;
+		Assert.Equal(0f, defender.GetStatFloatValue(eStatType.DamageReduce));
+		Assert.Equal(0f, attacker.GetStatFloatValue(eStatType.CriticalDamage));
+
+		long hp = defender.GetCurHP();
+		defender.SetDamage(attacker, eDamageType.PhysicsDamage, hit);
+		Assert.Equal(2 * plain, hp - defender.GetCurHP());
+
+		long logged = DPSManager.Instance.GetTotalDamage(eGameType.Stage);
+		hp = defender.GetCurHP();
+		defender.SetDamage(attacker, eDamageType.PhysicsDamage, hit, eSkillEffectType.HPSteel, 0.01f);
+		Assert.Equal(hp - defender.GetCurHP(), DPSManager.Instance.GetTotalDamage(eGameType.Stage) - logged);
+		Assert.InRange(hp - defender.GetCurHP(), 1, hit - 1);
+
+		defender.AddBullet(Effect(eSkillEffectType.DamageReflect, 0.5f));
+		hp = defender.GetCurHP();
+		defender.SetDamage(attacker, eDamageType.PhysicsDamage, hit);
+		Assert.Equal(plain, hp - defender.GetCurHP());
+
+	}
+
+	[Fact]
+	public void LevelledSkillsWidenTargetsAndKeepTheirDurationAndValue()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		Unit hero = UnitManager.Instance.GetAllyList()[0];
+		foreach (eSkillID id in new[] { eSkillID.BloodLust, eSkillID.MagicShield, eSkillID.HolyDefense })
+		{
+			SkillData skill = new SkillData(id, hero, 0);
+			skill.SetLevel(id == eSkillID.MagicShield ? 1 : 300);
+			skill.SetAndUseSkill(hero);
+		}
+		p.Host.Run(1);
+		Assert.All(UnitManager.Instance.GetAllyList(), ally =>
+		{
+			Assert.Equal(0.2f, ally.GetEffectValue(eSkillEffectType.BloodLust));
+			Assert.Equal(0.599f, ally.GetEffectValue(eSkillEffectType.ReduceDamage), 3);
+		});
+		Assert.Equal(3, UnitManager.Instance.GetAllyList().FindAll(ally => ally.GetEffectValue(eSkillEffectType.InvincibleMagic) > 0).Count);
+	}
+}
