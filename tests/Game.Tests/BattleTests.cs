@@ -163,4 +163,20 @@ public class BattleRuleTests
 		});
 		Assert.Equal(3, UnitManager.Instance.GetAllyList().FindAll(ally => ally.GetEffectValue(eSkillEffectType.InvincibleMagic) > 0).Count);
 	}
+
+	[Fact]
+	public void KillSilverArrivesWhenTheScreenChangesDuringTheCoinFlight()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		p.Do("tap BuffItem#0.OnClick_Item");
+		p.Host.Run(2);
+		long silver = DataManager.Instance.userData.GetAssetAmount(eAssetType.Silver);
+		PoolingObjectInfo coins = PoolingManager.Instance.GetPoolingObject(eGamePrefabType.UI, "GettingAssetEffect");
+		coins.go.GetComponent<GettingAssetEffect>().StartAni(coins, eAssetType.Silver, 40);
+		p.Do("tap MainMenu.OnClick_Inventory");
+		p.Host.Run(2);
+		Assert.Null(AssetUI.Instance.GetAssetItem(eAssetType.Silver));
+		Assert.Equal(silver + 40, DataManager.Instance.userData.GetAssetAmount(eAssetType.Silver));
+	}
 }
