@@ -162,7 +162,17 @@ public class BattleRuleTests
 			Assert.Equal(0.599f, ally.GetEffectValue(eSkillEffectType.ReduceDamage), 3);
 		});
 		Assert.Equal(3, UnitManager.Instance.GetAllyList().FindAll(ally => ally.GetEffectValue(eSkillEffectType.InvincibleMagic) > 0).Count);
+
+		UnitManager.Instance.CreateUnit(eUnitTeam.Enemy, false);
+		Assert.True(UnitManager.Instance.GetAliveUnitCount(eUnitTeam.Enemy) >= 6);
+		int arrows = Arrows();
+		SkillData multiShot = new SkillData(eSkillID.MultiShot, hero, 0);
+		multiShot.SetLevel(300);
+		multiShot.SetAndUseSkill(hero);
+		Assert.Equal(6, Arrows() - arrows);
 	}
+
+	static int Arrows() => System.Array.FindAll(Object.FindObjectsOfType(typeof(Bullet)), b => ((Bullet)b).bi.ani == "MissileFireN").Length;
 
 	[Fact]
 	public void KillSilverArrivesWhenTheScreenChangesDuringTheCoinFlight()
