@@ -136,6 +136,18 @@ public class BattleRuleTests
 		Assert.Equal(hp - defender.GetCurHP(), DPSManager.Instance.GetTotalDamage(eGameType.Stage) - logged);
 		Assert.InRange(hp - defender.GetCurHP(), 1, hit - 1);
 
+		UserArtifactInfo staff = DataManager.Instance.userData.userArtifactData.artifactList.Find(a => a.GetAbility() == eArtifactAbilityType.MageAttackIncrease);
+		staff.purchased = staff.allocated = true;
+		staff.UpdateInfo();
+		float bonus = DataManager.Instance.userData.userArtifactData.GetAbilityValue(eArtifactAbilityType.MageAttackIncrease);
+		Assert.True(bonus > 0);
+		Assert.Equal(eUnitJob.DarkMage, Util.GetUnitJob(attacker.unitID));
+		defender.SetHP(defender.GetMaxHP());
+		hp = defender.GetCurHP();
+		defender.SetDamage(attacker, eDamageType.PhysicsDamage, hit);
+		Assert.Equal(2 * (Util.ToLong(hit + hit * bonus) - hit + plain), hp - defender.GetCurHP());
+		staff.allocated = false;
+
 		defender.AddBullet(Effect(eSkillEffectType.DamageReflect, 0.5f));
 		hp = defender.GetCurHP();
 		defender.SetDamage(attacker, eDamageType.PhysicsDamage, hit);
