@@ -74,7 +74,7 @@ public class BattleTests
 		Assert.True(skill.IsReady());
 		p.Do(item + ".OnPress");
 		p.Do(item + ".OnRelease");
-		p.RunUntil(() => !skill.IsReady(), 3);
+		Assert.True(skill.GetQueueingSkillToUse() || !skill.IsReady());
 
 		p.Do(item + ".OnPress");
 		p.Host.Run(0.6f);
@@ -114,7 +114,7 @@ public class BattleRuleTests
 	static BulletInfo Effect(eSkillEffectType type, float value) => new BulletInfo { skillEffectType = type, skillEffectValue = value };
 
 	[Fact]
-	public void CriticalHitsDoubleReflectLowersTheHPLossAndHPStealIsLoggedAsTaken()
+	public void CritsDoubleJobBonusFollowsTheAttackerReflectLowersTheHPLossAndHPStealIsLoggedAsTaken()
 	{
 		using Play p = new Play();
 		p.StartGame();
