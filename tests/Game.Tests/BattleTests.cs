@@ -14,14 +14,15 @@ public class BattleTests
 		p.StartGame();
 		Random.InitState(5);
 		int emptySlots = InventoryManager.Instance.GetEmptySlotCount();
-		p.RunUntil(() => p.Do("show GameManager").Contains("stage: STAGE 4"), 40);
-		// Stage 1 replays the starting level (log3 1 + 2), stages 2 and 3 are first clears (3s + 2).
-		Assert.Equal(2 + 8 + 11, DataManager.Instance.userData.GetAssetAmount(eAssetType.Gold));
+		p.RunUntil(() => p.Do("show GameManager").Contains("stage: STAGE 5"), 45);
+		// Stage 1 replays the starting level (log3 1 + 2), stages 2 to 4 are first clears (3s + 2).
+		Assert.Equal(2 + 8 + 11 + 14, DataManager.Instance.userData.GetAssetAmount(eAssetType.Gold));
 		long silver = DataManager.Instance.userData.GetAssetAmount(eAssetType.Silver);
 		Assert.True(silver > 0);
 		Assert.Equal(Stored(eAssetType.Silver), silver);
+		p.Do("tap BuffItem#0.OnClick_Item");
 		p.RunUntil(() => p.Do("show AssetUI").Contains("amount: " + Stored(eAssetType.Silver) + "\n"), 5);
-		Assert.Contains("defaultAsset1/amount: 21", p.Do("show AssetUI"));
+		Assert.Contains("defaultAsset1/amount: 35", p.Do("show AssetUI"));
 		Assert.True(InventoryManager.Instance.GetEmptySlotCount() < emptySlots);
 	}
 
