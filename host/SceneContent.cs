@@ -116,8 +116,9 @@ public static class SceneContent
 		// GameObject fields that hold others in the prefab (see Engine.In).
 		Engine.Content["HeroUI.main"] = "panel,grid,rebirthFrame,allHeroFrame,formationFrame";
 		Engine.Content["QuestUI.main"] = "panel,grid,questIcon,questInfo,questTitle,assetAmount,assetLabel,assetButton,button,activeFrame";
-		Engine.Content["InventoryUI.main"] = "characterInventory,amountForAddRuneSlot,titleForAddInventorySlot,amountForAddInventorySlot,expandRuneButton,expandInventoryButton,characterInventoryMenu,itemExtractMenu,newIcon";
+		Engine.Content["InventoryUI.main"] = "amountForAddRuneSlot,titleForAddInventorySlot,amountForAddInventorySlot,expandRuneButton,expandInventoryButton,characterInventoryMenu,itemExtractMenu,newIcon";
 		Engine.Content["DetailItemInfo.window"] = "title,reinforce,count,content,statInfo,reinforceLabel,promoteLabel,synthesisLabel,convertLabel,combinationLabel,button1Label,button2Label,grid";
+		Engine.Content["CharacterInventoryUI.window"] = "prev,next,autoEquip,autoEquipLabel,characterInfoItem,characterInventoryList,autoEquipFrame,title";
 		Engine.Content["ArtifactUI.main"] = "panel,grid,defaultSlot,myArtifactFrame,artifactShopFrame,expandLabel,expandAmount,expandButton";
 		Engine.Content["PvPUI.main"] = "dungeon,pvp,tabButton,tabLabel,tabSprite,ticketIcon,ticketIconProgress,ticketCreateTime,ticketObject";
 		Engine.Content["StoreUI.main"] = "panel,grid,tabLabel,tabButton,tabSprite,assetIcon";
