@@ -24,6 +24,7 @@ public sealed class Play : IDisposable
 		Engine.DataPath = Path.Combine(dir, "prefs");
 		Engine.DeviceId = device;
 		GameManager.inited = false;
+		SystemPopupManager.isShow = false;
 		Host.Boot(Server.Url);
 	}
 
@@ -67,6 +68,7 @@ public sealed class Play : IDisposable
 	{
 		Engine.Reset();
 		GameManager.inited = false;
+		SystemPopupManager.isShow = false;
 		Host.Boot(Server.Url);
 	}
 

@@ -63,7 +63,8 @@ public class SystemTests
 	public void UtilNowFollowsTheServerClock()
 	{
 		using Play p = new Play();
-		p.StartGame();
+		p.Host.Speed = 1; // Util.Now runs on with game time from the last ping
+		p.StartGame(closeGuide: false);
 		Assert.InRange((DateTime.Parse(Util.Now()) - DateTime.Now).TotalSeconds, -3, 3);
 	}
 
