@@ -75,8 +75,7 @@ public class SystemTests
 		using (Play p = new Play("fast", server))
 		{
 			p.StartGame();
-			for (int i = 0; i < 70 * 30 && !Engine.QuitRequested; i++) Engine.Frame(GameHost.Step);
-			Assert.True(Engine.QuitRequested);
+			p.RunUntil(() => Engine.QuitRequested, 90);
 		}
 		using (Play p = new Play("fast", server))
 		{

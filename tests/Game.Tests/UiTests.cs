@@ -16,7 +16,8 @@ public class UiTests
 			DataManager.Instance.userData.SetClearedStageLevel(10);
 			DataManager.Instance.userData.SetClearedStageLevel(20);
 			DataManager.Instance.ForceSaveData();
-			p.Host.Run(2);
+			p.Host.Speed = 1; // a second of real time for the events to reach the server
+			p.Host.Run(1);
 		}
 		using (Play p = new Play("first", server))
 		{
