@@ -11,7 +11,7 @@ using Xunit;
 public sealed class Play : IDisposable
 {
 	public readonly GameServer Server;
-	public readonly GameHost Host = new GameHost { Speed = 30 };
+	public readonly GameHost Host = new GameHost { Speed = 15 };
 	readonly string dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 	readonly bool ownServer;
 

@@ -8,18 +8,6 @@ using Xunit;
 
 public class PvPTests
 {
-	// Play stops the server it started, so the two players share one started here.
-	static GameServer NewServer()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		GameServer s = new GameServer(port, Path.Combine(Path.GetTempPath(), "pvptest-" + Guid.NewGuid().ToString("N")));
-		s.Start();
-		return s;
-	}
-
 	/// <summary>The first search without a nickname opens the nickname box; the nickname is typed, confirmed and saved.</summary>
 	static void SetNickname(Play p, string name)
 	{
@@ -34,7 +22,7 @@ public class PvPTests
 	/// <summary>Player B on the server: nickname set and saved, then gone.</summary>
 	static GameServer WithOpponent()
 	{
-		GameServer server = NewServer();
+		GameServer server = Play.NewServer();
 		using Play b = new Play("B", server);
 		b.StartGame();
 		SetNickname(b, "Bobby");

@@ -22,13 +22,7 @@ public class SettingsTests
 	[Fact]
 	public void ProfileShowsOwnAndAnotherPlayer()
 	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		string dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
-		GameServer server = new GameServer(port, dir);
-		server.Start();
+		GameServer server = Play.NewServer();
 		try
 		{
 			using (Play other = new Play("other", server))
@@ -61,7 +55,6 @@ public class SettingsTests
 		finally
 		{
 			server.Stop();
-			try { Directory.Delete(dir, true); } catch (IOException) { }
 		}
 	}
 

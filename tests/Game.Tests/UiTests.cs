@@ -21,6 +21,7 @@ public class UiTests
 		}
 		using (Play p = new Play("first", server))
 		{
+			p.Host.Speed = 10; // the ticker polls every 10 s and shows 5 s later; replies take real time
 			p.StartGame();
 			p.RunUntil(() => Toast.Instance.eventLabel.text.Contains("10 스테이지를 클리어 했습니다."), 20);
 			Assert.True(Toast.Instance.eventMessage.activeInHierarchy);
