@@ -63,15 +63,6 @@ public sealed class Play : IDisposable
 		for (int i = 0; i < 30 && GuideManager.Instance.IsShow(); i++) Do("tap GuideManager.OnClick_Guide");
 	}
 
-	/// <summary>The app started again on the same device, against the same server.</summary>
-	public void Restart()
-	{
-		Engine.Reset();
-		GameManager.inited = false;
-		SystemPopupManager.isShow = false;
-		Host.Boot(Server.Url);
-	}
-
 	public void RunUntil(Func<bool> done, float seconds)
 	{
 		for (float t = 0; t < seconds && !done(); t += GameHost.Step) Host.Run(GameHost.Step);
