@@ -113,12 +113,15 @@ public static class SceneContent
 		Engine.Content["StoreUI.assetIcon"] = "3";
 		Engine.Content["UserInfoCharacterItem.star"] = "5";
 		Engine.Content["AlramIcon.newObject"] = "inactive";
+		Engine.Content["TipMassageManager.colliderObject"] = "=message";
 		// GameObject fields that hold others in the prefab (see Engine.In).
 		Engine.Content["HeroUI.main"] = "panel,grid,rebirthFrame,allHeroFrame,formationFrame";
 		Engine.Content["QuestUI.main"] = "panel,grid,questIcon,questInfo,questTitle,assetAmount,assetLabel,assetButton,button,activeFrame";
 		Engine.Content["InventoryUI.main"] = "amountForAddRuneSlot,titleForAddInventorySlot,amountForAddInventorySlot,expandRuneButton,expandInventoryButton,characterInventoryMenu,itemExtractMenu,newIcon";
 		Engine.Content["DetailItemInfo.window"] = "title,reinforce,count,content,statInfo,reinforceLabel,promoteLabel,synthesisLabel,convertLabel,combinationLabel,button1Label,button2Label,grid";
 		Engine.Content["CharacterInventoryUI.window"] = "prev,next,autoEquip,autoEquipLabel,characterInfoItem,characterInventoryList,autoEquipFrame,title";
+		Engine.Content["ArtifactItem.contentObject"] = "icon,title,content";
+		Engine.Content["ArtifactItem.buttonObject"] = "amount,levelUpLabel,itemForUpgrade,levelUpButton";
 		Engine.Content["ArtifactUI.main"] = "panel,grid,defaultSlot,myArtifactFrame,artifactShopFrame,expandLabel,expandAmount,expandButton";
 		Engine.Content["PvPUI.main"] = "dungeon,pvp,tabButton,tabLabel,tabSprite,ticketIcon,ticketIconProgress,ticketCreateTime,ticketObject";
 		Engine.Content["StoreUI.main"] = "panel,grid,tabLabel,tabButton,tabSprite,assetIcon";

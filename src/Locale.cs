@@ -330,6 +330,7 @@ public class Locale : Singleton<Locale>
         int hashKey = 0;
         // Line breaks are stored as "/r/n" in the table, so the input is converted before
         // comparing and converted back on output.
+        string input = text;
         text = text.Replace("\r\n", "/r/n");
 
         // A linear scan over every row; the first match wins when the same Korean text appears
@@ -353,7 +354,7 @@ public class Locale : Singleton<Locale>
 
                 if (str == string.Empty)
                 {
-                    return text;
+                    return input;
                 }
 
                 return str;

@@ -183,7 +183,7 @@ public class StoreItem : MonoBehaviour, iMessageBox
 				{
 					MailInfo mail = new MailInfo();
 						
-					mail.title = Locale.Text(item.GetItemTitle(true));
+					mail.title = item.GetItemTitle(true);
 					mail.assetList = new List<AssetInfoClass>();
 			
 					mail.assetList.Add(new AssetInfoClass { assetType = eAssetType.Item, itemID = item.GetReturnAssetInfo().itemID, itemQuility = item.GetReturnAssetInfo().itemQuility, amount = item.GetReturnAssetInfo().amount });

@@ -364,8 +364,9 @@ namespace UnityEngine
                         case 2: v = Elements(f, In(f, owner)); break;
                         case 3: v = Activator.CreateInstance(ft); break;
                         case 4:
-                            var go = Child(In(f, owner), f.Name);
-                            if (Content.TryGetValue(f.DeclaringType.Name + "." + f.Name, out var state) && state == "inactive") go.SetActive(false);
+                            Content.TryGetValue(f.DeclaringType.Name + "." + f.Name, out var state);
+                            var go = state?.StartsWith("=") == true ? ((Component)t.GetField(state.Substring(1)).GetValue(target)).gameObject : Child(In(f, owner), f.Name);
+                            if (state == "inactive") go.SetActive(false);
                             v = go;
                             break;
                         case 5: var ch = Child(In(f, owner), f.Name); v = ch.Own(ft) ?? ch.AddComponent(ft); break;
@@ -386,7 +387,7 @@ namespace UnityEngine
         /// the elements carry ("HeroUI,QuestUI"). An array not named here is empty. For a component field,
         /// "member=field" links that member to another field of the owner (an input's "label=nickname").
         /// A GameObject field may name the fields whose objects the file keeps inside it ("grid,tabLabel"),
-        /// or be "inactive".
+        /// be "inactive", or be another field's object ("=message").
         /// </summary>
         public static readonly Dictionary<string, string> Content = new Dictionary<string, string>();
 

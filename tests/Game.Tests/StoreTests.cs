@@ -93,6 +93,7 @@ public class StoreTests
 		Assert.Equal(80, InventoryManager.Instance.GetItemCount(egg));
 		Assert.Equal(0.04f, artifacts.GetAbilityValue(eArtifactAbilityType.HPRecoveryWhenStageClear), 5);
 		p.Do("tap " + slot + ".OnClick_Empty");
+		Assert.DoesNotContain("Lv.", p.Do("show ArtifactUI"));
 		Assert.Equal(0f, artifacts.GetAbilityValue(eArtifactAbilityType.HPRecoveryWhenStageClear));
 
 		DataManager.Instance.UpdateAsset(eAssetType.Jewel, 5000);
@@ -184,6 +185,7 @@ public class StoreTests
 		Assert.Equal(0, User.GetAssetAmount(eAssetType.HonorPoint));
 		Assert.Equal(mails + 1, User.GetMailList().Count);
 		Assert.Contains("메일로 발송했습니다", p.Get<Toast>().normalLabel.text);
+		Assert.Contains(User.GetMailList(), m => m.title != "" && p.Get<Toast>().normalLabel.text.StartsWith(m.title));
 
 		p.Do("tap " + Row(p, 4, "2배속") + ".OnClick_Purchase");
 		p.Do("tap PurchaseConfirm.OnClick_Purchase");

@@ -44,6 +44,7 @@ public class SystemTests
 		p.Server.Stop();
 		p.RunUntil(() => SystemPopupManager.isShow, 30);
 		Assert.Contains("서버 접속 에러", Popup(p));
+		Assert.DoesNotContain("/r/n", Popup(p));
 		p.Server.Start();
 		p.RunUntil(() => !SystemPopupManager.isShow, 25);
 	}

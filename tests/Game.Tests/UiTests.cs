@@ -49,6 +49,9 @@ public class UiTests
 		Assert.Equal(shown > 0, detail.prev.isEnabled);
 		p.Do(shown > 0 ? "tap TipDetailInfo.OnClick_Prev" : "tap TipDetailInfo.OnClick_Next");
 		Assert.Equal(tips.messageDetailList[shown > 0 ? shown - 1 : 1], detail.message.text);
+		p.Do("tap MessageBoxManager.OnClick_Close");
+		string first = tips.message.text;
+		p.RunUntil(() => tips.message.text != first, 30);
 	}
 
 	[Fact]
