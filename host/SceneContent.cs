@@ -122,6 +122,7 @@ public static class SceneContent
 		Engine.Content["CharacterInventoryUI.window"] = "prev,next,autoEquip,autoEquipLabel,characterInfoItem,characterInventoryList,autoEquipFrame,title";
 		Engine.Content["ArtifactItem.contentObject"] = "icon,title,content";
 		Engine.Content["ArtifactItem.buttonObject"] = "amount,levelUpLabel,itemForUpgrade,levelUpButton";
+		Engine.Content["ArtifactItem.plusObject"] = "info";
 		Engine.Content["ArtifactUI.main"] = "panel,grid,defaultSlot,myArtifactFrame,artifactShopFrame,expandLabel,expandAmount,expandButton";
 		Engine.Content["PvPUI.main"] = "dungeon,pvp,tabButton,tabLabel,tabSprite,ticketIcon,ticketIconProgress,ticketCreateTime,ticketObject";
 		Engine.Content["StoreUI.main"] = "panel,grid,tabLabel,tabButton,tabSprite,assetIcon";

@@ -89,6 +89,8 @@ public class StoreTests
 		p.Do("tap MyArtifactItem#0.OnClick_Allocate");
 		Assert.Equal(0.03f, artifacts.GetAbilityValue(eArtifactAbilityType.HPRecoveryWhenStageClear), 5);
 		string slot = Nth<ArtifactItem>(p, a => !a.IsEmpty());
+		Assert.DoesNotContain("배치해주세요", p.Do("show " + slot));
+		Assert.Contains("배치해주세요", p.Do("show " + Nth<ArtifactItem>(p, a => a.IsEmpty())));
 		p.Do("tap " + slot + ".OnClick_Button");
 		Assert.Equal(80, InventoryManager.Instance.GetItemCount(egg));
 		Assert.Equal(0.04f, artifacts.GetAbilityValue(eArtifactAbilityType.HPRecoveryWhenStageClear), 5);
