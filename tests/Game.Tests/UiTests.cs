@@ -21,9 +21,9 @@ public class UiTests
 		}
 		using (Play p = new Play("first", server))
 		{
-			p.Host.Speed = 10; // the ticker polls every 10 s and shows 5 s later; replies take real time
+			p.Host.Speed = 10; // the ticker polls every 10 s and shows 5 s later; replies take real time, so room for a second poll
 			p.StartGame();
-			p.RunUntil(() => Toast.Instance.eventLabel.text.Contains("10 스테이지를 클리어 했습니다."), 20);
+			p.RunUntil(() => Toast.Instance.eventLabel.text.Contains("10 스테이지를 클리어 했습니다."), 40);
 			Assert.True(Toast.Instance.eventMessage.activeInHierarchy);
 			p.RunUntil(() => Toast.Instance.eventLabel.text.Contains("20 스테이지를 클리어 했습니다."), 10);
 			p.Do("tap Toast.OnClick_Message");
