@@ -48,7 +48,8 @@ public class DeviceManager : SingletonMono_Destroyable<DeviceManager>, iMessageB
 		label.gameObject.SetActive(false);
 		prevBatteryLevel = GetBatteryLevel();
 
-		SetSignatures();
+		if(Application.platform == RuntimePlatform.Android)
+			SetSignatures();
 	}
 
 
