@@ -911,9 +911,9 @@ public class ItemData : Singleton<ItemData>
 			listItem.Add(itemInfo);
 		}
 
-		// Unlike the other pickers, this returns the catalogue entry itself, not a copy, so the
-		// caller setting reinforceLevel changes the shared rune.
-		return listItem[UnityEngine.Random.Range(0, listItem.Count)];
+		// Like the other pickers, this returns a copy, so the caller setting reinforceLevel
+		// leaves the shared rune untouched.
+		return listItem[UnityEngine.Random.Range(0, listItem.Count)].ShallowCopy(false);
 	}
 
 	public void AddRuneItem()
