@@ -679,8 +679,8 @@ public class GameManager : SingletonMono_Destroyable<GameManager>, iFadeInOut, i
 
     IEnumerator coStartDungeon()
     {
-        // Dungeon entry pauses here, unlike PvP; coFinishDungeon unpauses.
-        SetPause(true);
+        // Dungeon entry clears pause here so the battle can tick once the fade-in ends.
+        SetPause(false);
         SingletonMono_Destroyable<UIManager>.Instance.ShowTopRightMenu(false);
 
         bg.transform.position = orgBGPos;
