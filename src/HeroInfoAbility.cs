@@ -30,6 +30,7 @@ public class HeroInfoAbility : MonoBehaviour
 		Util.DestroyChild(grid.gameObject, true);
 
 		// Rows are built a moment later, after the old ones are destroyed.
+		CancelInvoke("AddStat");
 		Invoke("AddStat", 0.1f);
 	}
 

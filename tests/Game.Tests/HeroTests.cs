@@ -48,6 +48,13 @@ public class HeroTests
 		Assert.Equal(10, hero.reinforceLevel);
 		Assert.Equal(1000 - cost, Amount(eAssetType.RebirthPoint));
 		Assert.Contains("reinforce: +10", p.Do("show HeroInfoUI"));
+
+		// Two quick taps on the ability tab build its 15 stat rows once.
+		p.Do("tap HeroInfoUI.OnClick_Tab2");
+		p.Do("tap HeroInfoUI.OnClick_Reinforce1");
+		p.Do("tap HeroInfoUI.OnClick_Reinforce1");
+		p.Host.Run(0.5f);
+		Assert.Equal(15, p.Get<HeroInfoAbility>().grid.transform.childCount);
 	}
 
 	[Fact]
