@@ -116,7 +116,7 @@ public class Item : MonoBehaviour
 
 	public void ShowCountFrame()
 	{
-		countContainer.SetActive(false);
+		countContainer.SetActive(true);
 	}
 
 	public void HideCountFrame()
