@@ -69,6 +69,7 @@ public class MailBoxItem : MonoBehaviour
         SoundManager.PlayButtonClick();
         
         // 인벤토리 용량 체크
+        int needSlots = 0;
         for(int i=0; i<mail.assetList.Count; i++)
         {
             AssetInfoClass asset = mail.assetList[i];
@@ -77,8 +78,27 @@ public class MailBoxItem : MonoBehaviour
                 continue;
             }
             
-            // Checked for each item reward before adding it. An earlier item may already have been
-            // added, and this returns before currencies are given and before the mail is deleted.
+            // A stackable item needs a new slot only when none of it is held yet.
+            ItemInfo getItem = Singleton<ItemData>.Instance.GetItem(asset.itemID);
+            needSlots += getItem.canStack ? (InventoryManager.Instance.GetItemCount(getItem) > 0 ? 0 : 1) : (int)asset.amount;
+        }
+        
+        if(needSlots > 0 && InventoryManager.Instance.GetEmptySlotCount() < needSlots)
+        {
+            Toast.Instance.Show(eToastType.CenterMessage, eToastMessage.FullInventory);
+            return;
+        }
+        
+        for(int i=0; i<mail.assetList.Count; i++)
+        {
+            AssetInfoClass asset = mail.assetList[i];
+            if(asset.assetType != eAssetType.Item)
+            {
+                continue;
+            }
+            
+            // Checked for each item reward before adding it. Room for all item rewards is checked
+            // above, and this returns before currencies are given and before the mail is deleted.
             if(InventoryManager.Instance.IsFullInventory())
             {
                 Toast.Instance.Show(eToastType.CenterMessage, eToastMessage.FullInventory);
