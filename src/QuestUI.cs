@@ -239,6 +239,8 @@ public class QuestUI : SingletonMono_Destroyable<QuestUI>, iMenu, iMessageBox
 				{
 					this.button[0].isEnabled = false;
 					this.button[1].isEnabled = false;
+					this.assetButton[0].isEnabled = false;
+					this.assetButton[1].isEnabled = false;
 				}
 				else
 				{

@@ -54,6 +54,14 @@ public class QuestTests
 		Assert.Equal(silver, Silver);
 		p.Host.Run(2.5f);
 		Assert.Equal(silver + 2 * quest.GetRewardAmount(), Silver);
+
+		// Auto bought for the last quest without it turns the buy buttons off.
+		DataManager.Instance.UpdateAsset(eAssetType.Silver, 1000000);
+		p.Do("tap QuestItem#1.OnClick_LevelUp1");
+		p.CloseGuide();
+		for (int i = 2; i < 9; i++) p.Get<QuestItem>(i).GetQuestInfo().isAuto = true;
+		p.Do("tap QuestUI.OnClick_AutoQuestGold");
+		Assert.False(p.Get<QuestUI>().assetButton[1].isEnabled);
 	}
 
 	[Fact]
