@@ -58,14 +58,18 @@ namespace Server1 {
         }
 
         /// <summary>
-        /// Checks each part on "less than" alone: 2.0.0 against 1.5.0 passes build but fails major
-        /// and returns HaveToDownload.
+        /// Compares parts in order; the first part that differs decides the result,
+        /// so 2.0.0 against 1.5.0 returns Ok.
         /// </summary>
         public eVersionCompareResultType CompareVersion(Version lastestVersion) {
             if (this.buildVersion < lastestVersion.buildVersion) {
                 return eVersionCompareResultType.Change;
+            } else if (this.buildVersion > lastestVersion.buildVersion) {
+                return eVersionCompareResultType.Ok;
             } else if(this.majorVersion < lastestVersion.majorVersion) {
                 return eVersionCompareResultType.HaveToDownload;
+            } else if (this.majorVersion > lastestVersion.majorVersion) {
+                return eVersionCompareResultType.Ok;
             }else if(this.minorVersion < lastestVersion.minorVersion) {
                 return eVersionCompareResultType.ShallYouDownload;
             }

@@ -25,8 +25,10 @@ public class SystemTests
 	public void NewerMinorVersionShowsShallUpdateWhoseOKGoesOn()
 	{
 		using Play p = new Play();
+		p.Server.ServerVersion = "1.1.5"; // older than this client's 1.2.0: nothing to update
 		p.Host.Run(5);
 		p.RunUntil(() => SystemPopupManager.Instance.IsFinishCheck(), 10);
+		Assert.False(SystemPopupManager.isShow);
 		p.Server.ServerVersion = "1.2.1";
 		p.Do("tap StartManager.OnClick_Start");
 		p.RunUntil(() => SystemPopupManager.isShow, 10);
