@@ -19,6 +19,8 @@ public class Toast : SingletonMono_Destroyable<Toast>, iMessageBox {
 	public AnimationCurve curve;
 
 	Queue<string> userMessageQueue = new Queue<string>();
+	Queue<string> userIDQueue = new Queue<string>();
+	Queue<int> slotIndexQueue = new Queue<int>();
     private float sumTime = 0.0f;
     private float sumTimeForShowMessage = 0.0f;
 
@@ -36,8 +38,11 @@ public class Toast : SingletonMono_Destroyable<Toast>, iMessageBox {
 		this.toastType = toastType;
 		this.sumTime = 0;
 
-        this.userID = userID;
-        this.slotIndex = slotIndex;
+        if (toastType != eToastType.EventMessage)
+        {
+            this.userID = userID;
+            this.slotIndex = slotIndex;
+        }
 
         StopAllCoroutines();
 		if(toastType == eToastType.NormalMessage)
@@ -59,6 +64,8 @@ public class Toast : SingletonMono_Destroyable<Toast>, iMessageBox {
 			// Event text only joins the queue here; Update shows it once the previous scroll has
 			// finished.
 			userMessageQueue.Enqueue(text);
+			userIDQueue.Enqueue(userID);
+			slotIndexQueue.Enqueue(slotIndex);
 		}
 	}
 
@@ -104,6 +111,8 @@ public class Toast : SingletonMono_Destroyable<Toast>, iMessageBox {
             eventMessage.SetActive(true);
             startedAnimatingUserMessage = true;
 			eventLabel.text = userMessageQueue.Dequeue();
+			this.userID = userIDQueue.Dequeue();
+			this.slotIndex = slotIndexQueue.Dequeue();
 			eventLabel.transform.localPosition = new Vector3(initPosX, 0,0);
 		}
 
@@ -160,7 +169,7 @@ public class Toast : SingletonMono_Destroyable<Toast>, iMessageBox {
 	public void OnClick_Message()
 	{
 		SingletonMono_Destroyable<SoundManager>.Instance.PlaySound("Button Click");
-		// Only event messages open the user info box, using the userID saved in Show.
+		// Only event messages open the user info box, for the user of the message on screen.
 		if(toastType == eToastType.EventMessage)
 			MessageBoxManager.Instance.Show(this, eMessageBoxType.ShowUserInfo, userID);
 		Hide();
