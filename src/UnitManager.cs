@@ -402,11 +402,15 @@ public class UnitManager : SingletonMono_Destroyable<UnitManager>
     {
         List<Unit> result = new List<Unit>();
 
-        // Only allyList is scanned here, whatever the searcher's team, and dead units are
+        List<Unit> units;
+        if (searcher.GetTeam() == eUnitTeam.Ally) units = allyList;
+        else units = enemyList;
+
+        // Only the searcher's own team is scanned here, and dead units are
         // included. A unit exactly at range counts as inside.
-        for (int i = 0; i < allyList.Count; i++)
+        for (int i = 0; i < units.Count; i++)
         {
-            var target = allyList[i];
+            var target = units[i];
             if (target == excludeUnit) continue;
             if (Vector2.Distance(searcher.GetCurPos(), target.GetCurPos()) > range) continue;
             result.Add(target);
