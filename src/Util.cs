@@ -720,7 +720,7 @@ public static class Util
 
     public static Vector2 GetBezierPoint(Vector2 p0, Vector2 p1, Vector2 p2, float t)
     {
-        return Vector2.Lerp(p0, p2, t);
+        return Bezier(t, p0, p1, p2);
     }
 
     public static string GetStatName(eStatType statType, bool combineAttack = true)
