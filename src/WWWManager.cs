@@ -312,7 +312,7 @@ public class WWWManager : SingletonMono< WWWManager >
         
         yield return www;
         
-        if(IsError(www))
+        if(IsError(www, true))
         {
             caller.OnResult(eServerAPIType.GetServerTime, eServerResult.ERROR, www.text);
         }
@@ -473,7 +473,7 @@ public class WWWManager : SingletonMono< WWWManager >
         
         yield return www;
         
-        if(IsError(www))
+        if(IsError(www, true))
         {
             caller.OnResult(eServerAPIType.SearchPvP, eServerResult.ERROR, www.text);
         }
