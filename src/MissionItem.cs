@@ -73,6 +73,24 @@ public class MissionItem : MonoBehaviour {
 		SoundManager.PlayButtonClick();
 
 		//아이템과 일반 재화를 받기 전에 우선 가방의 빈 칸이 있는지 체크하고 있다면 추가
+		int needSlots = 0;
+		for (int i = 0; i < mission.GetReward().Count; i++) {
+			AssetInfoClass asset = mission.GetReward()[i];
+			if (asset.assetType != eAssetType.Item)
+				continue;
+
+			// A stackable item needs a new slot only when none of it is held yet.
+			ItemInfo item = Singleton<ItemData>.Instance.GetItem(asset.itemID);
+			item.itemQuality = asset.itemQuility;
+			needSlots += item.canStack ? (SingletonMono_Destroyable<InventoryManager>.Instance.GetItemCount(item) > 0 ? 0 : 1) : (int)asset.amount;
+		}
+		// Room for every item reward is checked first, so a full bag never leaves some items given
+		// and the reward still claimable.
+		if (needSlots > 0 && SingletonMono_Destroyable<InventoryManager>.Instance.GetEmptySlotCount() < needSlots){
+			SingletonMono_Destroyable<Toast>.Instance.Show(eToastType.CenterMessage, eToastMessage.FullInventory);
+			return;
+		}
+
 		for (int i = 0; i < mission.GetReward().Count; i++) {
 			AssetInfoClass asset = mission.GetReward()[i];
 			if (asset.assetType != eAssetType.Item)

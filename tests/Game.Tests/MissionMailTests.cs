@@ -77,6 +77,12 @@ public class MissionMailTests
 		Assert.StartsWith("인벤토리가 가득 찼습니다.", Toast.Instance.centerLabel.text);
 		Assert.False(User.missionData.GetCurrentMission().getReward);
 		Assert.Equal(eMissionID.SetQuestAuto, MissionManager.Instance.GetCurrentMissionID());
+
+		// One free slot for three weapons: nothing is given, so nothing can be given twice.
+		InventoryManager.Instance.RemoveItem(User.userInventoryData.GetItemList()[^1]);
+		p.Do("tap " + Row(p, eMissionID.SetQuestAuto) + ".OnClick_GetReward");
+		Assert.False(User.missionData.GetCurrentMission().getReward);
+		Assert.Equal(1, InventoryManager.Instance.GetEmptySlotCount());
 	}
 
 	[Fact]
@@ -155,6 +161,13 @@ public class MissionMailTests
 		p.Do("tap MailBoxItem#0.OnClick_Get");
 		Assert.StartsWith("인벤토리가 가득 찼습니다.", Toast.Instance.centerLabel.text);
 		Assert.Single(User.GetMailList());
+
+		// One free slot for the eggs and a sword: the mail stays and gives nothing yet.
+		InventoryManager.Instance.RemoveItem(User.userInventoryData.GetItemList()[^1]);
+		User.GetMailList()[0].assetList.Add(new AssetInfoClass { assetType = eAssetType.Item, itemID = eItemID.Sword, itemQuility = eItemQuality.C });
+		p.Do("tap MailBoxItem#0.OnClick_Get");
+		Assert.Single(User.GetMailList());
+		Assert.Equal(1, InventoryManager.Instance.GetEmptySlotCount());
 
 		User.GetMailList()[0].remainTime = Util.GetAddTime(-60);
 		p.Host.Run(11);
