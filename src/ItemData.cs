@@ -98,8 +98,6 @@ public class ItemData : Singleton<ItemData>
 
 	Server1.eStatType GetStatTest(int i)
 	{
-		StatAddInfo sai = new StatAddInfo();
-
 		int[] list = new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 };
 
 		// Same mapping as GetStat: the index is wrapped into stat values 0..13.
@@ -149,7 +147,7 @@ public class ItemData : Singleton<ItemData>
 			{
 				// Accessories and runes are never built at quality C, so a C roll in these two
 				// bands falls back to a material instead.
-				if ((int)itemQuality != (int)Server1.eItemQuality.C)
+				if (itemQuality != Server1.eItemQuality.C)
 				{
 					result = GetRandomAccessory(itemQuality);
 				}
@@ -160,7 +158,7 @@ public class ItemData : Singleton<ItemData>
 			}
 			else if (randomEquipment <= 30) // 장신구 - 룬
 			{
-				if ((int)itemQuality != (int)Server1.eItemQuality.C)
+				if (itemQuality != Server1.eItemQuality.C)
 				{
 					result = GetRandomRune(itemQuality);
 				}
@@ -767,7 +765,7 @@ public class ItemData : Singleton<ItemData>
 			{
 				continue;
 			}
-			if ((int)item.itemQuality != (int)Server1.eItemQuality.C)
+			if (item.itemQuality != Server1.eItemQuality.C)
 			{
 				continue;
 			}
@@ -900,7 +898,7 @@ public class ItemData : Singleton<ItemData>
 		{
 			ItemInfo itemInfo = itemList[i];
 
-			if ((int)itemInfo.itemType != (int)eItemType.Rune)
+			if (itemInfo.itemType != eItemType.Rune)
 			{
 				continue;
 			}
@@ -998,8 +996,6 @@ public class ItemData : Singleton<ItemData>
 
 	Server1.eStatType GetStat(int i)
 	{
-		StatAddInfo sai = new StatAddInfo();
-
 		int[] list = new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 };
 
 		// Wraps any non-negative index into stat values 0..13; for example i = 15 gives 15 % 14 =

@@ -171,7 +171,7 @@ public class QuestUI : SingletonMono_Destroyable<QuestUI>, iMenu, iMessageBox
 		Util.SetPanelSize(this.panel);
 		if (this.springPanel == null)
 		{
-			this.springPanel = ((Component)this.panel.transform).GetComponent<SpringPanel>();
+			this.springPanel = this.panel.transform.GetComponent<SpringPanel>();
 		}
 		if (this.springPanel != null)
 		{

@@ -179,7 +179,7 @@ public class Ranking : MonoBehaviour, iWWWResult
 		this.panel.clipOffset = new Vector2(0f, -140.4f);
 		if (this.springPanel == null)
 		{
-			this.springPanel = ((Component)this.panel.transform).GetComponent<SpringPanel>();
+			this.springPanel = this.panel.transform.GetComponent<SpringPanel>();
 		}
 		if (this.springPanel != null)
 		{
