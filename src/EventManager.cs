@@ -127,8 +127,8 @@ public class EventManager : SingletonMono_Destroyable<EventManager>, iWWWResult
 		switch(eventInfo.eventType)
 		{
 		case eEventType.Reinforce:
-			// Writes the item quality onto the shared item returned by GetItem before building its
-			// display name.
+			// Writes the item quality onto the copy returned by GetItem before building its display
+			// name.
 			ItemInfo reinforceItem = ItemData.Instance.GetItem(eventInfo.itemID);
 			reinforceItem.itemQuality = eventInfo.itemQuality;
 			reinforceItem.SetData();
