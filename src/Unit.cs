@@ -376,10 +376,10 @@ public class Unit : MonoBehaviour
         Vector2 vector = (initPos - GetCurPos()).normalized;
         Vector2 v = GetCurPos() + vector * velocity * SingletonMono_Destroyable<GameManager>.Instance.GetDeltaTime(true);
         Vector2 normalized = (initPos - v).normalized;
-        float num2 = Vector2.Dot(vector, normalized);
+        float directionDot = Vector2.Dot(vector, normalized);
         // If the step would overshoot the start position, the direction reverses; the unit snaps
         // to the start so it does not jitter back and forth.
-        if (num2 < -0.9f)
+        if (directionDot < -0.9f)
         {
             SetCurPos(initPos);
             SetCurState(eUnitState.IDLE);
@@ -641,24 +641,24 @@ public class Unit : MonoBehaviour
         float abilityValue = Singleton<DataManager>.Instance.userData.userArtifactData.GetAbilityValue(eArtifactAbilityType.SilverDropRateIncrease);
         // Silver grows with the log of the stage: stage 10 gives ceil(2 × 8.78) = 18, and a 0.5
         // artifact bonus raises that to 27.
-        int num = Mathf.CeilToInt(2f * Mathf.Log(SingletonMono_Destroyable<GameManager>.Instance.GetCurrentStage(), 1.3f));
-        num = Mathf.CeilToInt(num + num * abilityValue);
+        int silverAmount = Mathf.CeilToInt(2f * Mathf.Log(SingletonMono_Destroyable<GameManager>.Instance.GetCurrentStage(), 1.3f));
+        silverAmount = Mathf.CeilToInt(silverAmount + silverAmount * abilityValue);
         // With performance option 0, or when there is no asset UI item, silver is added directly
         // with no flying effect.
         if (GameOption.GetOptionValue(eOptionType.GamePerformance) == 0)
         {
-            Singleton<DataManager>.Instance.UpdateAsset(eAssetType.Silver, num);
+            Singleton<DataManager>.Instance.UpdateAsset(eAssetType.Silver, silverAmount);
             return;
         }
         AssetItem assetItem = SingletonMono_Destroyable<AssetUI>.Instance.GetAssetItem(eAssetType.Silver);
         if (assetItem == null)
         {
-            Singleton<DataManager>.Instance.UpdateAsset(eAssetType.Silver, num);
+            Singleton<DataManager>.Instance.UpdateAsset(eAssetType.Silver, silverAmount);
             return;
         }
         PoolingObjectInfo poolingObject = SingletonMono<PoolingManager>.Instance.GetPoolingObject(eGamePrefabType.UI, "GettingAssetEffect");
         GettingAssetEffect component = poolingObject.go.GetComponent<GettingAssetEffect>();
-        component.StartAni(poolingObject, eAssetType.Silver, num);
+        component.StartAni(poolingObject, eAssetType.Silver, silverAmount);
         poolingObject.go.transform.transform.SetParent(SingletonMono_Destroyable<UIManager>.Instance.uiEffectContainer.transform);
         // The drop point is moved from the battle camera to the UI camera so the effect starts
         // over the unit.
@@ -828,42 +828,42 @@ public class Unit : MonoBehaviour
             if (skillEffectType == eSkillEffectType.HPSteel)
             {
                 // For example, a max HP of 5000 with a value of 0.02 takes 100 HP.
-                long num = Util.ToLong((float)maxHP * skillEffectValue);
-                if (num < 1L)
+                long stolenHP = Util.ToLong((float)maxHP * skillEffectValue);
+                if (stolenHP < 1L)
                 {
-                    num = 1L;
+                    stolenHP = 1L;
                 }
-                if (curHP - num < 1L)
+                if (curHP - stolenHP < 1L)
                 {
-                    num = curHP;
+                    stolenHP = curHP;
                 }
-                if (num == 0L)
+                if (stolenHP == 0L)
                 {
                     return;
                 }
-                curHP = Util.ToLong(Mathf.Clamp((float)(curHP - num), 0f, (float)GetMaxHP()));
-                attacker.SetDamage(attacker, eDamageType.Heal, num, eSkillEffectType.None, 0f);
+                curHP = Util.ToLong(Mathf.Clamp((float)(curHP - stolenHP), 0f, (float)GetMaxHP()));
+                attacker.SetDamage(attacker, eDamageType.Heal, stolenHP, eSkillEffectType.None, 0f);
                 if (attacker.IsHero() && attacker.IsAlly())
                 {
-                    SingletonMono_Destroyable<DPSManager>.Instance.AddDamage(SingletonMono_Destroyable<GameManager>.Instance.GetCurrentGameType(), attacker.characterInfo, damageType, num);
+                    SingletonMono_Destroyable<DPSManager>.Instance.AddDamage(SingletonMono_Destroyable<GameManager>.Instance.GetCurrentGameType(), attacker.characterInfo, damageType, stolenHP);
                 }
                 SetDamagedEffect(eColor.Red);
                 hpBar.UpdateHPBar();
                 return;
             }
-            bool flag = false;
+            bool missed = false;
             // An area hit-rate reduction around this unit can make any attack miss; evasion is
             // then rolled only for physical damage.
             float effectAreaValue = SingletonMono_Destroyable<BulletManager>.Instance.GetEffectAreaValue(this, eSkillEffectType.AllDamageHitRateReduce);
             if (effectAreaValue > UnityEngine.Random.Range(0f, 1f))
             {
-                flag = true;
+                missed = true;
             }
-            if (!flag && damageType == eDamageType.PhysicsDamage)
+            if (!missed && damageType == eDamageType.PhysicsDamage)
             {
-                flag = CanEvade(attacker);
+                missed = CanEvade(attacker);
             }
-            if (!flag)
+            if (!missed)
             {
                 // Damage is floored at 1 before the job bonus and defence, so even a zero hit
                 // still counts.
@@ -873,7 +873,7 @@ public class Unit : MonoBehaviour
                 }
                 // The damage before defence is kept so the final hit can be floored at 5% of it
                 // after all reductions.
-                long num2 = damage;
+                long rawDamage = damage;
                 // The job-based artifact bonus applies only in the normal game type and only when
                 // an ally attacks; for example, a 0.1 bonus turns 100 damage into 110.
                 if (SingletonMono_Destroyable<GameManager>.Instance.GetCurrentGameType() == eGameType.Normal && attacker.GetTeam() == eUnitTeam.Ally)
@@ -924,16 +924,16 @@ public class Unit : MonoBehaviour
                 damage = Util.ToLong((float)damage - (float)damage * GetStatFloatValue(eStatType.DamageReduce));
                 // Damage never drops below 5% of the pre-defence value: 1000 raw damage against
                 // heavy defence still deals at least 50.
-                if (damage < Util.ToLong((float)num2 * 0.05f))
+                if (damage < Util.ToLong((float)rawDamage * 0.05f))
                 {
-                    damage = Util.ToLong((float)num2 * 0.05f);
+                    damage = Util.ToLong((float)rawDamage * 0.05f);
                 }
                 float effectValue3 = attacker.GetEffectValue(eSkillEffectType.RageOfBlood);
                 // Crit chance is the attacker's Critical stat plus any RageOfBlood value, minus
                 // the defender's Tough, and never goes below zero.
-                float num3 = attacker.GetStatFloatValue(eStatType.Critical) + effectValue3;
-                num3 = Mathf.Clamp(num3 - GetStatFloatValue(eStatType.Tough), 0f, num3);
-                if (num3 > UnityEngine.Random.Range(0f, 1f))
+                float critChance = attacker.GetStatFloatValue(eStatType.Critical) + effectValue3;
+                critChance = Mathf.Clamp(critChance - GetStatFloatValue(eStatType.Tough), 0f, critChance);
+                if (critChance > UnityEngine.Random.Range(0f, 1f))
                 {
                     combatTextType = eCombatTextType.CriticalDamage;
                     float statFloatValue = attacker.GetStatFloatValue(eStatType.CriticalDamage);
@@ -987,12 +987,12 @@ public class Unit : MonoBehaviour
                 // RageOfBlood also heals the attacker for 10% of the physical damage dealt.
                 if (damageType == eDamageType.PhysicsDamage && effectValue3 > 0f)
                 {
-                    long num4 = Util.ToLong((float)damage * 0.1f);
-                    if (num4 < 0L)
+                    long healAmount = Util.ToLong((float)damage * 0.1f);
+                    if (healAmount < 0L)
                     {
-                        num4 = 1L;
+                        healAmount = 1L;
                     }
-                    attacker.SetDamage(attacker, eDamageType.Heal, num4, eSkillEffectType.None, 0f);
+                    attacker.SetDamage(attacker, eDamageType.Heal, healAmount, eSkillEffectType.None, 0f);
                 }
                 if (attacker.IsHero() && attacker.IsAlly())
                 {
@@ -1266,10 +1266,10 @@ public class Unit : MonoBehaviour
         Vector3 localPosition = orgHpBarPos;
         // HP bar height and scale grow by the amount the effect scale is above ORG_SCALE, so at
         // the base scale of 1.2 the factor is 1.
-        float num = 1f + (bodyEffectContainer.localScale.y - ORG_SCALE);
-        localPosition.y *= num;
+        float hpBarScale = 1f + (bodyEffectContainer.localScale.y - ORG_SCALE);
+        localPosition.y *= hpBarScale;
         hpBarPos.transform.localPosition = localPosition;
-        hpBar.SetScale(num);
+        hpBar.SetScale(hpBarScale);
     }
 
     private void SetScale(float scale)
@@ -1391,8 +1391,8 @@ public class Unit : MonoBehaviour
     {
         // Float stats are stored from index 0, four below their enum value, so eStatType values
         // below 4 are the long stats and must never reach this method or the index goes negative.
-        int num = (int)(statType - 4);
-        statFloatValue[num] = value;
+        int index = (int)(statType - 4);
+        statFloatValue[index] = value;
     }
 
     public long GetStatLongValue(eStatType statType)
@@ -1414,8 +1414,8 @@ public class Unit : MonoBehaviour
         }
         // Same four-slot offset as the setter; non-heroes return the raw stored number, which is a
         // whole-percent figure (15 means 15%).
-        int num = (int)(statType - 4);
-        return statFloatValue[num];
+        int index = (int)(statType - 4);
+        return statFloatValue[index];
     }
 
     public float GetStatFloatValue(eStatType statType)
@@ -1426,8 +1426,8 @@ public class Unit : MonoBehaviour
         }
         // Non-hero float stats are stored as percents and scaled here to a fraction, so a stored
         // 15 becomes 0.15; heroes take their value from characterInfo instead.
-        int num = (int)(statType - 4);
-        return statFloatValue[num] * 0.01f;
+        int index = (int)(statType - 4);
+        return statFloatValue[index] * 0.01f;
     }
 
     public float GetStatBuffFactor(eStatType statType)
@@ -1475,18 +1475,18 @@ public class Unit : MonoBehaviour
         }
         // Speed-up buffs are summed and capped at the Haste skill limit, and they shorten the
         // delay: a 2.0 delay with 0.25 total speed-up becomes 1.5.
-        float num = Mathf.Clamp(GetEffectValue(eSkillEffectType.AttackSpeedUp) + GetEffectValue(eSkillEffectType.BloodLust), 0f, Singleton<DataManager>.Instance.GetLimitSkillValue(eStatType.Haste));
-        currentAttackSpeed = Mathf.Clamp(currentAttackSpeed - num * currentAttackSpeed, Singleton<DataManager>.Instance.GetLimitValue(eStatType.Haste), 10f);
+        float speedUp = Mathf.Clamp(GetEffectValue(eSkillEffectType.AttackSpeedUp) + GetEffectValue(eSkillEffectType.BloodLust), 0f, Singleton<DataManager>.Instance.GetLimitSkillValue(eStatType.Haste));
+        currentAttackSpeed = Mathf.Clamp(currentAttackSpeed - speedUp * currentAttackSpeed, Singleton<DataManager>.Instance.GetLimitValue(eStatType.Haste), 10f);
         return currentAttackSpeed;
     }
 
     public float GetBaseAttackSpeed()
     {
         float num = 1f;
-        float num2 = Singleton<DataManager>.Instance.GetDefaultValue(eStatType.Haste) * num;
+        float defaultDelay = Singleton<DataManager>.Instance.GetDefaultValue(eStatType.Haste) * num;
         // The base delay is the default Haste value shortened by the Haste stat fraction and never
         // drops below the limit value; a Haste of 0.2 turns a 2.0 default into 1.6.
-        return Mathf.Clamp(num2 - num2 * GetStatFloatValue(eStatType.Haste), Singleton<DataManager>.Instance.GetLimitValue(eStatType.Haste), num2);
+        return Mathf.Clamp(defaultDelay - defaultDelay * GetStatFloatValue(eStatType.Haste), Singleton<DataManager>.Instance.GetLimitValue(eStatType.Haste), defaultDelay);
     }
 
     public Vector2 GetHitPos()
@@ -1498,20 +1498,20 @@ public class Unit : MonoBehaviour
     {
         Vector2 a = Vector2.zero;
         Vector2 b = Vector2.zero;
-        int num = 1;
+        int flipSign = 1;
         if (IsFlip())
         {
-            num = -1;
+            flipSign = -1;
         }
-        a = new Vector2(0.3f * num, 0f);
+        a = new Vector2(0.3f * flipSign, 0f);
         switch (unitID)
         {
             case eUnitID.SeaserpentBoss:
-                b = new Vector2(0.8f * num, -0.2f);
+                b = new Vector2(0.8f * flipSign, -0.2f);
                 return GetCurPos() + a + b;
             case eUnitID.DragonBoss:
                 // The dragon reuses ORG_SCALE, which is 1.2, as its horizontal fire offset.
-                b = new Vector2(ORG_SCALE * num, 0.2f);
+                b = new Vector2(ORG_SCALE * flipSign, 0.2f);
                 return GetCurPos() + a + b;
             default:
                 return GetCurPos() + a;
@@ -1627,27 +1627,27 @@ public class Unit : MonoBehaviour
                     {
                         // The boss skill level is 1.2 to the power of the dungeon level, rounded
                         // up and kept between 1 and 2000.
-                        int num = Mathf.Clamp(Mathf.CeilToInt(Mathf.Pow(ORG_SCALE, SingletonMono_Destroyable<GameManager>.Instance.GetDungeonLevel())), 1, 2000);
+                        int bossSkillLevel = Mathf.Clamp(Mathf.CeilToInt(Mathf.Pow(ORG_SCALE, SingletonMono_Destroyable<GameManager>.Instance.GetDungeonLevel())), 1, 2000);
                         switch (unitID)
                         {
                             case eUnitID.SeaserpentBoss:
-                                AddSkill(eSkillID.MultiPoisonMissile, num);
-                                AddSkill(eSkillID.PoisonCloud, num);
-                                AddSkill(eSkillID.MagicShield, num);
-                                AddSkill(eSkillID.Blessing, num);
+                                AddSkill(eSkillID.MultiPoisonMissile, bossSkillLevel);
+                                AddSkill(eSkillID.PoisonCloud, bossSkillLevel);
+                                AddSkill(eSkillID.MagicShield, bossSkillLevel);
+                                AddSkill(eSkillID.Blessing, bossSkillLevel);
                                 return;
                             case eUnitID.DragonBoss:
-                                AddSkill(eSkillID.BigFireBall, num);
-                                AddSkill(eSkillID.Meteo, num);
-                                AddSkill(eSkillID.MagicShield, num);
-                                AddSkill(eSkillID.Blessing, num);
+                                AddSkill(eSkillID.BigFireBall, bossSkillLevel);
+                                AddSkill(eSkillID.Meteo, bossSkillLevel);
+                                AddSkill(eSkillID.MagicShield, bossSkillLevel);
+                                AddSkill(eSkillID.Blessing, bossSkillLevel);
                                 return;
                             case eUnitID.Flameheart:
-                                AddSkill(eSkillID.Blow, num);
-                                AddSkill(eSkillID.PhysicsShield, num);
-                                AddSkill(eSkillID.EarthQuake, num);
-                                AddSkill(eSkillID.SpikyAura, num);
-                                AddSkill(eSkillID.Blessing, num);
+                                AddSkill(eSkillID.Blow, bossSkillLevel);
+                                AddSkill(eSkillID.PhysicsShield, bossSkillLevel);
+                                AddSkill(eSkillID.EarthQuake, bossSkillLevel);
+                                AddSkill(eSkillID.SpikyAura, bossSkillLevel);
+                                AddSkill(eSkillID.Blessing, bossSkillLevel);
                                 return;
                             default:
                                 return;
@@ -1831,30 +1831,30 @@ public class Unit : MonoBehaviour
     {
         // Normal enemies scale from twice the current stage; elites and bosses replace this base
         // with their own small number and larger multipliers.
-        int num = SingletonMono_Destroyable<GameManager>.Instance.GetCurrentStage() * 2;
-        float num2 = 0.7f;
-        float num3 = 1f;
+        int baseNumber = SingletonMono_Destroyable<GameManager>.Instance.GetCurrentStage() * 2;
+        float multiplier = 0.7f;
+        float staminaMultiplier = 1f;
         switch (unitLevelType)
         {
             case eUnitLevelType.Elite:
-                num = 3;
-                num2 = 1.5f;
-                num3 = 10f;
+                baseNumber = 3;
+                multiplier = 1.5f;
+                staminaMultiplier = 10f;
                 break;
             case eUnitLevelType.Boss:
                 if (SingletonMono_Destroyable<GameManager>.Instance.GetDungeonLevel() == 1)
                 {
-                    num = SingletonMono_Destroyable<GameManager>.Instance.GetDungeonLevel();
-                    num2 = 2f;
-                    num3 = 30f;
+                    baseNumber = SingletonMono_Destroyable<GameManager>.Instance.GetDungeonLevel();
+                    multiplier = 2f;
+                    staminaMultiplier = 30f;
                 }
                 else
                 {
                     // For bosses, the dungeon level drives both the base number and the
                     // multiplier, so boss strength grows quickly with depth.
-                    num = SingletonMono_Destroyable<GameManager>.Instance.GetDungeonLevel() * 5; //보스 체력, 전투력에 영향, 
-                    num2 = 4f + SingletonMono_Destroyable<GameManager>.Instance.GetDungeonLevel(); //보스 체력, 전투력에 영향, 
-                    num3 = 30f;
+                    baseNumber = SingletonMono_Destroyable<GameManager>.Instance.GetDungeonLevel() * 5; //보스 체력, 전투력에 영향, 
+                    multiplier = 4f + SingletonMono_Destroyable<GameManager>.Instance.GetDungeonLevel(); //보스 체력, 전투력에 영향, 
+                    staminaMultiplier = 30f;
                 }
                 break;
             case eUnitLevelType.WorldBoss:
@@ -1866,68 +1866,68 @@ public class Unit : MonoBehaviour
             int aliveUnitCount2 = SingletonMono_Destroyable<UnitManager>.Instance.GetAliveUnitCount(eUnitTeam.Enemy);
             // This adds 0.2 for each ratio of living enemies to living allies; it divides by zero
             // when no allies are alive.
-            num2 += (float)aliveUnitCount2 / (float)aliveUnitCount * 0.2f;
+            multiplier += (float)aliveUnitCount2 / (float)aliveUnitCount * 0.2f;
         }
         if (IsMelee())
         {
-            num2 += 0.2f;
+            multiplier += 0.2f;
         }
         else if (IsRange())
         {
-            num2 += 0.1f;
+            multiplier += 0.1f;
         }
         float num4 = 1.12f;
-        // Both num5 and num6 grow with the base number, so at num 100 the attack factor is 1.22
-        // and the stamina factor is 3.6.
-        float num5 = (float)num / 500f;
-        float num6 = (float)num / 500f * 3f;
-        // For example, a stage 50 normal melee enemy has num 100 and a multiplier of 0.9, which
+        // Both statBonus and staminaBonus grow with the base number, so at baseNumber 100 the attack
+        // factor is 1.22 and the stamina factor is 3.6.
+        float statBonus = (float)baseNumber / 500f;
+        float staminaBonus = (float)baseNumber / 500f * 3f;
+        // For example, a stage 50 normal melee enemy has baseNumber 100 and a multiplier of 0.9, which
         // gives an attack of about 1.22 × 104.7 × 0.9 ≈ 115.
-        SetStatLongValue(eStatType.Attack, Util.ToLong((1.02f + num5) * Mathf.Pow((float)num, 1.01f) * num2));
-        SetStatLongValue(eStatType.Stamina, Util.ToLong((3f + num6) * Mathf.Pow((float)num, num4) * num2 * num3));
+        SetStatLongValue(eStatType.Attack, Util.ToLong((1.02f + statBonus) * Mathf.Pow((float)baseNumber, 1.01f) * multiplier));
+        SetStatLongValue(eStatType.Stamina, Util.ToLong((3f + staminaBonus) * Mathf.Pow((float)baseNumber, num4) * multiplier * staminaMultiplier));
         if (IsMelee())
         {
             // Melee enemies get about twice the physical defence of their magic defence, and other
             // enemies get the reverse.
-            SetStatLongValue(eStatType.Defence, Util.ToLong((1.02f + num5) * Mathf.Pow((float)num / 3f, num4) * num2));
-            SetStatLongValue(eStatType.MagicDefence, Util.ToLong((1.02f + num5) * Mathf.Pow((float)num / 6f, num4) * num2));
+            SetStatLongValue(eStatType.Defence, Util.ToLong((1.02f + statBonus) * Mathf.Pow((float)baseNumber / 3f, num4) * multiplier));
+            SetStatLongValue(eStatType.MagicDefence, Util.ToLong((1.02f + statBonus) * Mathf.Pow((float)baseNumber / 6f, num4) * multiplier));
         }
         else
         {
-            SetStatLongValue(eStatType.Defence, Util.ToLong((1.02f + num5) * Mathf.Pow((float)num / 6f, num4) * num2));
-            SetStatLongValue(eStatType.MagicDefence, Util.ToLong((1.02f + num5) * Mathf.Pow((float)num / 3f, num4) * num2));
+            SetStatLongValue(eStatType.Defence, Util.ToLong((1.02f + statBonus) * Mathf.Pow((float)baseNumber / 6f, num4) * multiplier));
+            SetStatLongValue(eStatType.MagicDefence, Util.ToLong((1.02f + statBonus) * Mathf.Pow((float)baseNumber / 3f, num4) * multiplier));
         }
         // num4 is reused here as the divisor for Haste and Cooltime; it no longer means the
         // stamina exponent.
         num4 = 100f;
         // These float stats are stored in whole percents and capped, so GetStatFloatValue later
         // turns them into fractions.
-        float value = Mathf.Pow((float)num, 1.1f) / 200f;
+        float value = Mathf.Pow((float)baseNumber, 1.1f) / 200f;
         SetStatFloatValue(eStatType.Resist, Mathf.Clamp(value, 0f, 80f));
-        value = Mathf.Pow((float)num, 1.13f) / 200f;
+        value = Mathf.Pow((float)baseNumber, 1.13f) / 200f;
         SetStatFloatValue(eStatType.CriticalDamage, Mathf.Clamp(value, 0f, 350f));
-        value = Mathf.Pow((float)num, 1.115f) / 200f;
+        value = Mathf.Pow((float)baseNumber, 1.115f) / 200f;
         SetStatFloatValue(eStatType.Critical, Mathf.Clamp(value, 0f, 150f));
-        value = Mathf.Pow((float)num, 1.122f) / 200f;
+        value = Mathf.Pow((float)baseNumber, 1.122f) / 200f;
         SetStatFloatValue(eStatType.Hit, Mathf.Clamp(value, 0f, 150f));
-        value = Mathf.Pow((float)num, 1.115f) / 200f;
+        value = Mathf.Pow((float)baseNumber, 1.115f) / 200f;
         SetStatFloatValue(eStatType.Evade, Mathf.Clamp(value, 0f, 150f));
-        value = Mathf.Pow((float)num, 1.112f) / 200f;
+        value = Mathf.Pow((float)baseNumber, 1.112f) / 200f;
         SetStatFloatValue(eStatType.Tough, Mathf.Clamp(value, 0f, 150f));
         if (unitLevelType == eUnitLevelType.Boss)
         {
             // Boss cooldown, haste and resist all grow as 1.3 to the power of the dungeon level,
             // capped at 80 percent.
-            float num7 = Mathf.Clamp(Mathf.Pow(1.3f, (float)SingletonMono_Destroyable<GameManager>.Instance.GetDungeonLevel()), 0f, 80f);
-            SetStatFloatValue(eStatType.Cooltime, num7);
-            SetStatFloatValue(eStatType.Haste, num7);
-            SetStatFloatValue(eStatType.Resist, num7);
+            float bossStatValue = Mathf.Clamp(Mathf.Pow(1.3f, (float)SingletonMono_Destroyable<GameManager>.Instance.GetDungeonLevel()), 0f, 80f);
+            SetStatFloatValue(eStatType.Cooltime, bossStatValue);
+            SetStatFloatValue(eStatType.Haste, bossStatValue);
+            SetStatFloatValue(eStatType.Resist, bossStatValue);
         }
         else
         {
-            value = Mathf.Pow((float)num, 1.11f) / num4;
+            value = Mathf.Pow((float)baseNumber, 1.11f) / num4;
             SetStatFloatValue(eStatType.Haste, value);
-            value = Mathf.Pow((float)num, 1.14f) / num4;
+            value = Mathf.Pow((float)baseNumber, 1.14f) / num4;
             SetStatFloatValue(eStatType.Cooltime, Mathf.Clamp(value, 0f, 70f));
         }
         // This loop covers the four long stats; index 1 gets the larger elite or boss multiplier
