@@ -42,22 +42,22 @@ public class QuestUI : SingletonMono_Destroyable<QuestUI>, iMenu, iMessageBox
 		this.assetButton[1].isEnabled = Singleton<DataManager>.Instance.IsEnoughAsset(Server1.eAssetType.Silver, this.nextAutoQuestItem.GetQuestInfo().GetAutoQuestSilverAmount());
 		// Marks the row right after each open row as the next quest, so it can be opened. Flags
 		// are only ever set to true here, never cleared.
-		bool flag = false;
+		bool afterOpenQuest = false;
 		for (int i = 0; i < this.questItemList.Count; i++)
 		{
 			QuestItem questItem = this.questItemList[i];
-			if (flag)
+			if (afterOpenQuest)
 			{
 				questItem.SetIsNextQuest(true);
-				flag = false;
+				afterOpenQuest = false;
 			}
 			if (questItem.GetQuestInfo().isOpen)
 			{
-				flag = true;
+				afterOpenQuest = true;
 			}
 			else
 			{
-				flag = false;
+				afterOpenQuest = false;
 			}
 		}
 	}
@@ -147,10 +147,10 @@ public class QuestUI : SingletonMono_Destroyable<QuestUI>, iMenu, iMessageBox
 		{
 			for (int k = 0; k < this.questItemList.Count; k++)
 			{
-				QuestItem questItem2 = this.questItemList[k];
-				if (this.nextAutoQuestItem == null && !questItem2.GetQuestInfo().isOpen)
+				QuestItem closedQuestItem = this.questItemList[k];
+				if (this.nextAutoQuestItem == null && !closedQuestItem.GetQuestInfo().isOpen)
 				{
-					this.nextAutoQuestItem = questItem2;
+					this.nextAutoQuestItem = closedQuestItem;
 					break;
 				}
 			}

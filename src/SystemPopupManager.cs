@@ -119,8 +119,8 @@ public class SystemPopupManager : SingletonMono_Destroyable<SystemPopupManager>,
         this.systemPopup.name = "SystemPopup";
         this.systemPopup.transform.localPosition = new Vector3(0f, 0f, -1592.14f);
         this.systemPopup.transform.localScale = Vector3.one;
-        SystemPopup component2 = this.systemPopup.GetComponent<SystemPopup>();
-        component2.Show(popup, title, content, button);
+        SystemPopup systemPopupComponent = this.systemPopup.GetComponent<SystemPopup>();
+        systemPopupComponent.Show(popup, title, content, button);
     }
 
     public void Close()
@@ -227,8 +227,8 @@ public class SystemPopupManager : SingletonMono_Destroyable<SystemPopupManager>,
                     // polls are dropped.
                     for (int j = 0; j < this.receivedPopupIDList.Count; j++)
                     {
-                        int num = this.receivedPopupIDList[j];
-                        if (num == checkConnectClass.systemPopupID)
+                        int receivedPopupID = this.receivedPopupIDList[j];
+                        if (receivedPopupID == checkConnectClass.systemPopupID)
                         {
                             return;
                         }

@@ -50,13 +50,13 @@ public class UIManager : SingletonMono_Destroyable<UIManager>, iMessageBox
         // 0.5625 is 9:16. Only screens narrower than that get offsets. For example, 9:19.5 gives
         // about 0.4615, a difference of 0.101, so the X offset is ceil(72.7) = 73 and the Y offset
         // is ceil(129.2) = 130.
-        float num = 0.5625f;
-        float num2 = (float)Screen.width / (float)Screen.height;
-        float num3 = num - num2;
-        if (num3 > 0f)
+        float portraitRatio = 0.5625f;
+        float screenRatio = (float)Screen.width / (float)Screen.height;
+        float ratioShortfall = portraitRatio - screenRatio;
+        if (ratioShortfall > 0f)
         {
-            this.screenXOffsetSize = Mathf.CeilToInt(720f * num3);
-            this.screenYOffsetSize = Mathf.CeilToInt(1280f * num3);
+            this.screenXOffsetSize = Mathf.CeilToInt(720f * ratioShortfall);
+            this.screenYOffsetSize = Mathf.CeilToInt(1280f * ratioShortfall);
         }
         // Sub-UIs are initialised in a fixed order, ending with the tip scroller and the store.
         SingletonMono_Destroyable<MainMenu>.Instance.Init();

@@ -1183,10 +1183,10 @@ public class UserCharacterData
 		list.Sort((UserCharacterInfo a, UserCharacterInfo b) => a.GetPositionValue(eFormationType.All).CompareTo(b.GetPositionValue(eFormationType.All)));
 		for (int j = 0; j < characterList.Count; j++)
 		{
-			UserCharacterInfo userCharacterInfo2 = characterList[j];
-			if (!userCharacterInfo2.purchased)
+			UserCharacterInfo unpurchasedCharacterInfo = characterList[j];
+			if (!unpurchasedCharacterInfo.purchased)
 			{
-				list.Add(userCharacterInfo2);
+				list.Add(unpurchasedCharacterInfo);
 			}
 		}
 		return list;
@@ -1263,7 +1263,7 @@ public class UserCharacterData
 			{
 				continue;
 			}
-			bool flag = false;
+			bool excluded = false;
 			if (excludeFormationType != null)
 			{
 				for (int j = 0; j < excludeFormationType.Length; j++)
@@ -1273,30 +1273,30 @@ public class UserCharacterData
 					case eFormationType.All:
 						if (userCharacterInfo.allPosition != eUnitPosition.None)
 						{
-							flag = true;
+							excluded = true;
 						}
 						break;
 					case eFormationType.Stage:
 						if (userCharacterInfo.stagePosition != eUnitPosition.None)
 						{
-							flag = true;
+							excluded = true;
 						}
 						break;
 					case eFormationType.PvP:
 						if (userCharacterInfo.pvpPosition != eUnitPosition.None)
 						{
-							flag = true;
+							excluded = true;
 						}
 						break;
 					}
 					// Once any listed formation matches, the remaining formations are not checked.
-					if (flag)
+					if (excluded)
 					{
 						break;
 					}
 				}
 			}
-			if (!flag)
+			if (!excluded)
 			{
 				list.Add(userCharacterInfo);
 			}
@@ -1384,42 +1384,42 @@ public class UserCharacterData
 			{
 				continue;
 			}
-			UserCharacterInfo userCharacterInfo2 = null;
+			UserCharacterInfo currentCharacterInfo = null;
 			for (int j = 0; j < characterList.Count; j++)
 			{
 				if (characterList[j].unitID == userCharacterInfo.unitID)
 				{
-					userCharacterInfo2 = characterList[j];
+					currentCharacterInfo = characterList[j];
 					break;
 				}
 			}
-			if (userCharacterInfo2 == null)
+			if (currentCharacterInfo == null)
 			{
 				continue;
 			}
 			// Only progress fields are copied across. Price tier, base stat grades and the skill
 			// lists themselves stay as the constructor built them, so changing those tables
 			// applies to existing saves too.
-			userCharacterInfo2.purchased = userCharacterInfo.purchased;
-			userCharacterInfo2.grade = userCharacterInfo.grade;
-			userCharacterInfo2.level = userCharacterInfo.level;
-			userCharacterInfo2.reinforceLevel = userCharacterInfo.reinforceLevel;
-			userCharacterInfo2.levelPower = userCharacterInfo.levelPower;
-			userCharacterInfo2.allPosition = userCharacterInfo.allPosition;
-			userCharacterInfo2.stagePosition = userCharacterInfo.stagePosition;
-			userCharacterInfo2.pvpPosition = userCharacterInfo.pvpPosition;
+			currentCharacterInfo.purchased = userCharacterInfo.purchased;
+			currentCharacterInfo.grade = userCharacterInfo.grade;
+			currentCharacterInfo.level = userCharacterInfo.level;
+			currentCharacterInfo.reinforceLevel = userCharacterInfo.reinforceLevel;
+			currentCharacterInfo.levelPower = userCharacterInfo.levelPower;
+			currentCharacterInfo.allPosition = userCharacterInfo.allPosition;
+			currentCharacterInfo.stagePosition = userCharacterInfo.stagePosition;
+			currentCharacterInfo.pvpPosition = userCharacterInfo.pvpPosition;
 			// The saved item array replaces the roster entry's array as a whole, so the roster
 			// entry takes on whatever length the save had.
-			userCharacterInfo2.characterItemList = userCharacterInfo.characterItemList;
-			userCharacterInfo2.SetEquipmentItemData();
+			currentCharacterInfo.characterItemList = userCharacterInfo.characterItemList;
+			currentCharacterInfo.SetEquipmentItemData();
 			// This runs after SetEquipmentItemData and links each non-null item back to the hero
 			// that holds it, for code that starts from an item.
-			for (int k = 0; k < userCharacterInfo2.characterItemList.Length; k++)
+			for (int k = 0; k < currentCharacterInfo.characterItemList.Length; k++)
 			{
-				ItemInfo itemInfo = (ItemInfo)userCharacterInfo2.characterItemList[k];
+				ItemInfo itemInfo = (ItemInfo)currentCharacterInfo.characterItemList[k];
 				if (itemInfo != null)
 				{
-					itemInfo.equippedCharacter = userCharacterInfo2;
+					itemInfo.equippedCharacter = currentCharacterInfo;
 				}
 			}
 			// Skill levels are matched by skillID, not by position. A saved skill the hero no
@@ -1428,12 +1428,12 @@ public class UserCharacterData
 			for (int l = 0; l < userCharacterInfo.skillDataList.Count; l++)
 			{
 				SkillDataClass skillData = userCharacterInfo.skillDataList[l];
-				for (int m = 0; m < userCharacterInfo2.skillDataList.Count; m++)
+				for (int m = 0; m < currentCharacterInfo.skillDataList.Count; m++)
 				{
-					SkillDataClass skillData2 = userCharacterInfo2.skillDataList[m];
-					if (skillData2.skillID == skillData.skillID)
+					SkillDataClass currentSkillData = currentCharacterInfo.skillDataList[m];
+					if (currentSkillData.skillID == skillData.skillID)
 					{
-						skillData2.level = skillData.level;
+						currentSkillData.level = skillData.level;
 						break;
 					}
 				}
