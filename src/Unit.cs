@@ -323,9 +323,9 @@ public class Unit : MonoBehaviour
         {
             if (IsMelee())
             {
-                // Self and debuff skills do not need the unit to walk up, so a melee unit with one
-                // queued moves toward the enemy instead.
-                if (currentSkill != null && currentSkill.GetSkillType() != eSkillType.ActiveSelf && currentSkill.GetSkillType() != eSkillType.ActiveDebuff)
+                // Self and debuff skills do not need the unit to walk up, so a melee unit casts one
+                // at once; with a targeted skill queued it moves toward the enemy instead.
+                if (currentSkill != null && currentSkill.GetSkillType() != eSkillType.Active)
                 {
                     SetCurState(eUnitState.SKILL);
                     return;
@@ -828,7 +828,7 @@ public class Unit : MonoBehaviour
             if (skillEffectType == eSkillEffectType.HPSteel)
             {
                 // For example, a max HP of 5000 with a value of 0.02 takes 100 HP.
-                long stolenHP = Util.ToLong((float)maxHP * skillEffectValue);
+                long stolenHP = Util.ToLong((float)GetMaxHP() * skillEffectValue);
                 if (stolenHP < 1L)
                 {
                     stolenHP = 1L;
@@ -1829,15 +1829,14 @@ public class Unit : MonoBehaviour
 
     public void SetStat(bool applyStorng = false)
     {
-        // Normal enemies scale from twice the current stage; elites and bosses replace this base
-        // with their own small number and larger multipliers.
+        // Normal and elite enemies scale from twice the current stage, elites with larger
+        // multipliers; bosses replace this base with their own number from the dungeon level.
         int baseNumber = SingletonMono_Destroyable<GameManager>.Instance.GetCurrentStage() * 2;
         float multiplier = 0.7f;
         float staminaMultiplier = 1f;
         switch (unitLevelType)
         {
             case eUnitLevelType.Elite:
-                baseNumber = 3;
                 multiplier = 1.5f;
                 staminaMultiplier = 10f;
                 break;

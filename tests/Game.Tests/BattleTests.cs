@@ -136,6 +136,7 @@ public class BattleRuleTests
 		defender.SetDamage(attacker, eDamageType.PhysicsDamage, hit, eSkillEffectType.HPSteel, 0.01f);
 		Assert.Equal(hp - defender.GetCurHP(), DPSManager.Instance.GetTotalDamage(eGameType.Stage) - logged);
 		Assert.InRange(hp - defender.GetCurHP(), 1, hit - 1);
+		Assert.Equal(Util.ToLong((float)defender.GetMaxHP() * 0.01f), hp - defender.GetCurHP());
 
 		UserArtifactInfo staff = DataManager.Instance.userData.userArtifactData.artifactList.Find(a => a.GetAbility() == eArtifactAbilityType.MageAttackIncrease);
 		staff.purchased = staff.allocated = true;
@@ -183,6 +184,32 @@ public class BattleRuleTests
 		multiShot.SetLevel(300);
 		multiShot.SetAndUseSkill(hero);
 		Assert.Equal(6, Arrows() - arrows);
+
+		// A melee unit walks up for a targeted skill and casts a debuff where it stands.
+		Unit melee = UnitManager.Instance.GetAllyList().Find(u => u.IsMelee());
+		FieldInfo current = typeof(Unit).GetField("currentSkill", BindingFlags.NonPublic | BindingFlags.Instance);
+		foreach (eSkillID id in new[] { eSkillID.Blow, eSkillID.PoisonCloud })
+		{
+			current.SetValue(melee, new SkillData(id, melee, 0));
+			melee.SetCurState(eUnitState.IDLE);
+			typeof(Unit).GetMethod("DoIdle", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(melee, null);
+			Assert.Equal(id == eSkillID.Blow ? eUnitState.MOVE : eUnitState.SKILL, melee.GetCurState());
+		}
+		current.SetValue(melee, null);
+	}
+
+	[Fact]
+	public void ElitesOutmatchTheNormalEnemiesOfTheirStage()
+	{
+		using Play p = new Play();
+		p.StartGame();
+		GameManager.Instance.SetCurrentStage(100);
+		Unit enemy = (Unit)System.Array.Find(Object.FindObjectsOfType(typeof(Unit)), u => !((Unit)u).IsAlly() && !((Unit)u).IsDead());
+		enemy.SetStat();
+		long normal = enemy.GetStatLongValue(eStatType.Attack);
+		enemy.unitLevelType = eUnitLevelType.Elite;
+		enemy.SetStat();
+		Assert.True(enemy.GetStatLongValue(eStatType.Attack) > normal);
 	}
 
 	static int Arrows() => System.Array.FindAll(Object.FindObjectsOfType(typeof(Bullet)), b => ((Bullet)b).bi.ani == "MissileFireN").Length;
