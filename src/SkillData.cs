@@ -61,8 +61,8 @@ public class SkillData : SkillDataClass
 	
 	/// <summary>
 	/// For the hero screen. No caster is set, so SetAndUseSkill only fills in the stats and icon
-	/// and fires nothing. `hero` is set only here, and GetDamageString reads hero.unitID, so that
-	/// string needs this constructor.
+	/// and fires nothing. `hero` is set only here; GetDamageString reads hero.unitID, or the
+	/// caster's unitID for a battle skill.
 	/// </summary>
 	public SkillData(UserCharacterInfo hero, eSkillID skillID, int skillIndex)
 	{
@@ -2964,8 +2964,8 @@ public class SkillData : SkillDataClass
 			if (this.buffType != eBuffType.None)
 				return string.Empty;
 			
-			// Reads hero, which only the hero-screen constructor sets.
-			if (Util.GetUnitClass(hero.unitID) == eUnitClass.Mage)
+			// hero is set only by the hero-screen constructor, unitID only by SetCaster.
+			if (Util.GetUnitClass(hero != null ? hero.unitID : unitID) == eUnitClass.Mage)
 				return string.Format("{0}: {1}",Locale.Text("데미지"),string.Format(Locale.Text("주문력의 {0}%"),GetDamagePercent()));
 			else
 				return string.Format("{0}: {1}",Locale.Text("데미지"),string.Format(Locale.Text("공격력의 {0}%"),GetDamagePercent()));
