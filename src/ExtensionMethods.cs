@@ -275,9 +275,7 @@ public static class ExtensionMethods
                 }
                 while (readSize > 0);
 
-                // Decodes with Encoding.Default, not UTF8, so text packed by ToCompress reads back
-                // correctly only where the default encoding matches.
-                s = Encoding.Default.GetString(msoutput.ToArray());
+                s = Encoding.UTF8.GetString(msoutput.ToArray());
             }
         }
         return s;
